@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using ZenvoTix.Panels;
 using FenvoniaCommon;
 using FenvoniaCommon.BaseForms;
-using FenvoniaCommon.Fenvonia.gTime;
 
 namespace ZenvoTix
 {
@@ -162,7 +161,7 @@ namespace ZenvoTix
                     PanelConnect.s_serialManager.F_SendPacket((byte)ENUM_TEST_PRO_CMD.CMD_LOG_READ, (byte)logReadByteData.Length, logReadByteData);
                 }
             }
-            catch (Exception err) { Utils._SYSTEM_LOG.F_ERROR("EventLogDecoder/F_ClearBuffer_SendReadLog: " + err.Message); }
+            catch (Exception err) { FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("EventLogDecoder/F_ClearBuffer_SendReadLog: " + err.Message); }
         }
 
         /// <summary>
@@ -220,7 +219,7 @@ namespace ZenvoTix
                     }
                 }
             }
-            catch (Exception err) { Utils._SYSTEM_LOG.F_ERROR("EventLogDecoder/F_Header_Decoder: " + err.Message); }
+            catch (Exception err) { FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("EventLogDecoder/F_Header_Decoder: " + err.Message); }
         }
 
         /// <summary>
@@ -276,7 +275,7 @@ namespace ZenvoTix
                     MenuIcon16_EventLog.s_self.F_EnableReadLogButton(true);
                 }
             }
-            catch (Exception err) { Utils._SYSTEM_LOG.F_ERROR("EventLogDecoder/F_Event_Decoder: " + err.Message); }
+            catch (Exception err) { FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("EventLogDecoder/F_Event_Decoder: " + err.Message); }
         }
         /// <summary>
         /// Decodes one record. Bytes 0 to 4 hold yy, mm, dd, hour and min, and byte 5 holds the
@@ -644,7 +643,7 @@ namespace ZenvoTix
                 //Log 상의 줄바꿈 방지
                 MenuIcon16_EventLog.s_str_Save_Log = string.Empty;
             }
-            catch (Exception err) { Utils._SYSTEM_LOG.F_ERROR("EventLogDecoder/F_Event_Part1: " + err.Message); }
+            catch (Exception err) { FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("EventLogDecoder/F_Event_Part1: " + err.Message); }
         }
 
         /// <summary>

@@ -242,7 +242,7 @@ namespace ZenvoTix
                 // and a null result. Callers must pass exactly Marshal.SizeOf of the target type.
                 if (Marshal.SizeOf(_stucType) != _copyLength)
                 {
-                    Utils._SYSTEM_LOG.F_ERROR("different size of " + _objType.Name + ": struct=" + Marshal.SizeOf(_stucType) + " / packet length=" + _copyLength);
+                    FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("different size of " + _objType.Name + ": struct=" + Marshal.SizeOf(_stucType) + " / packet length=" + _copyLength);
                     return null;
                 }
 
@@ -556,7 +556,7 @@ namespace ZenvoTix
             }
             catch (Exception e)
             {
-                Utils._SYSTEM_LOG.F_ERROR("ST_DFU_Demo/F_FindDevice: " + e.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("ST_DFU_Demo/F_FindDevice: " + e.Message);
             }
             finally
             {
@@ -589,7 +589,7 @@ namespace ZenvoTix
             }
             catch (Exception e)
             {
-                Utils._SYSTEM_LOG.F_ERROR("ST_DFU_Demo/F_ConnectDevice: " + e.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("ST_DFU_Demo/F_ConnectDevice: " + e.Message);
             }
             // Any failure resets the handle so the send path's zero-handle guard skips transfers.
             m_DFU_hDevice = IntPtr.Zero;
@@ -619,7 +619,7 @@ namespace ZenvoTix
             }
             catch (Exception e)
             {
-                Utils._SYSTEM_LOG.F_ERROR("ST_DFU_Demo/F_DFU_SendData: " + e.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("ST_DFU_Demo/F_DFU_SendData: " + e.Message);
             }
         }
 
@@ -657,7 +657,7 @@ namespace ZenvoTix
             }
             catch (Exception e)
             {
-                Utils._SYSTEM_LOG.F_ERROR("ST_DFU_Demo/F_DFU_ReceiveData: " + e.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("ST_DFU_Demo/F_DFU_ReceiveData: " + e.Message);
             }
 
             return null;

@@ -1,5 +1,4 @@
 using FenvoniaCommon;
-using FenvoniaCommon.Gui;
 using FenvoniaCommon.Utils;
 using System;
 using System.Collections.Generic;
@@ -194,7 +193,7 @@ namespace ZenvoTix.Devices
       }
       catch (Exception ex)
       {
-        Utils._SYSTEM_LOG.F_ERROR("AF100X/Connect: " + ex.Message);
+        FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("AF100X/Connect: " + ex.Message);
       }
 
       return false;
@@ -316,7 +315,7 @@ namespace ZenvoTix.Devices
       }
       catch (Exception ex)
       {
-        Utils._SYSTEM_LOG.F_ERROR("AF100X/Disconnect: " + ex.Message);
+        FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("AF100X/Disconnect: " + ex.Message);
       }
 
       return true;
@@ -439,7 +438,7 @@ namespace ZenvoTix.Devices
       }
       catch (Exception ex)
       {
-        Utils._SYSTEM_LOG.F_ERROR("AF100X/Cancel: " + ex.Message);
+        FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("AF100X/Cancel: " + ex.Message);
       }
     }
 
@@ -542,7 +541,7 @@ namespace ZenvoTix.Devices
       }
       catch (Exception ex)
       {
-        Utils._SYSTEM_LOG.F_ERROR("AF100X/TestLogReceivedCallback: " + ex.Message);
+        FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("AF100X/TestLogReceivedCallback: " + ex.Message);
         this.isReceivingData = false;
         return;
       }
@@ -680,7 +679,7 @@ namespace ZenvoTix.Devices
       }
       catch (Exception ex)
       {
-        Utils._SYSTEM_LOG.F_ERROR("AF100X/QueueWorker_DoWork: " + ex.Message);
+        FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("AF100X/QueueWorker_DoWork: " + ex.Message);
       }
       // This is raised on every exit, including after an exception or cancel, with the value
       // always true.
@@ -879,7 +878,7 @@ namespace ZenvoTix.Devices
       }
       catch (Exception ex)
       {
-        Utils._SYSTEM_LOG.F_ERROR("AF100X/GetResponseDirectlyFromDevice: " + ex.Message);
+        FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("AF100X/GetResponseDirectlyFromDevice: " + ex.Message);
       }
 
       return null;

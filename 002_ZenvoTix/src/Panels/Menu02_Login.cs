@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using FenvoniaCommon;
 using FenvoniaCommon.BaseControls;
 using FenvoniaCommon.BaseForms;
-using FenvoniaCommon.Utils.OnOffEvent;
 using FenvoniaCommon.Utils;
 namespace ZenvoTix.Panels
 {

@@ -4,11 +4,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Threading;
 
-using Fenvonia_Touchpad.Data;
-using ZenvoTix.Data;
 using FenvoniaCommon;
-using FenvoniaCommon.Currency;
-using FenvoniaCommon.Dialog;
 using FenvoniaCommon.Utils;
 using FenvoniaCommon.BaseControls;
 

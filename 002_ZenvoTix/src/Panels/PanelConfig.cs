@@ -11,7 +11,6 @@ using FenvoniaCommon;
 using FenvoniaCommon.Utils;
 using FenvoniaCommon.BaseForms;
 using FenvoniaCommon.BaseControls;
-using FenvoniaCommon.Components;
 
 namespace ZenvoTix.Panels
 {

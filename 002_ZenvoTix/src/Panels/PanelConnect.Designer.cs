@@ -15,15 +15,15 @@ namespace ZenvoTix.Panels
 
         private void InitializeComponent()
         {
-            this.BTNSky_Cancel = new AlcofindCommon.BaseControls.A12_Button_Sky();
-            this.chk_keepConnect = new AlcofindCommon.BaseControls.D20_Check_SkyText();
-            this.BTNSky_Connect = new AlcofindCommon.BaseControls.A12_Button_Sky();
+            this.BTNSky_Cancel = new FenvoniaCommon.BaseControls.A12_Button_Sky();
+            this.chk_keepConnect = new FenvoniaCommon.BaseControls.D20_Check_SkyText();
+            this.BTNSky_Connect = new FenvoniaCommon.BaseControls.A12_Button_Sky();
             this.SubConnSerial = new SubConnSerial();
             this.SubConnTCP = new SubConn_TCP_IP();
             this.SubConnBLE = new SubConnBLE();
-            this.TB_Main = new AlcofindCommon.BaseControls.V10_TabBody();
-            this.BTNDark_DebugConnection = new AlcofindCommon.BaseControls.A14_Button_DarkB();
-            this.LBL_DebugConnectionType = new AlcofindCommon.BaseControls.M10_NamedLabel_Base();
+            this.TB_Main = new FenvoniaCommon.BaseControls.V10_TabBody();
+            this.BTNDark_DebugConnection = new FenvoniaCommon.BaseControls.A14_Button_DarkB();
+            this.LBL_DebugConnectionType = new FenvoniaCommon.BaseControls.M10_NamedLabel_Base();
             this.SubConnUSB = new SubConn_USB();
             this.SuspendLayout();
             // 
@@ -161,15 +161,15 @@ namespace ZenvoTix.Panels
 
         }
 
-        private AlcofindCommon.BaseControls.A12_Button_Sky BTNSky_Cancel;
-        private AlcofindCommon.BaseControls.D20_Check_SkyText chk_keepConnect;
-        private AlcofindCommon.BaseControls.A12_Button_Sky BTNSky_Connect;
+        private FenvoniaCommon.BaseControls.A12_Button_Sky BTNSky_Cancel;
+        private FenvoniaCommon.BaseControls.D20_Check_SkyText chk_keepConnect;
+        private FenvoniaCommon.BaseControls.A12_Button_Sky BTNSky_Connect;
         private SubConnSerial SubConnSerial;
         private SubConn_TCP_IP SubConnTCP;
         private SubConnBLE SubConnBLE;
-        private AlcofindCommon.BaseControls.V10_TabBody TB_Main;
-        private AlcofindCommon.BaseControls.A14_Button_DarkB BTNDark_DebugConnection;
-        private AlcofindCommon.BaseControls.M10_NamedLabel_Base LBL_DebugConnectionType;
+        private FenvoniaCommon.BaseControls.V10_TabBody TB_Main;
+        private FenvoniaCommon.BaseControls.A14_Button_DarkB BTNDark_DebugConnection;
+        private FenvoniaCommon.BaseControls.M10_NamedLabel_Base LBL_DebugConnectionType;
         private SubConn_USB SubConnUSB;
     }
 }

@@ -7,10 +7,10 @@ using System.Threading;
 using System.Windows.Forms;
 
 using ZenvoTix.Devices;
-using AlcofindCommon;
-using AlcofindCommon.BaseForms;
-using AlcofindCommon.Utils;
-using AlcofindCommon.BaseControls;
+using FenvoniaCommon;
+using FenvoniaCommon.BaseForms;
+using FenvoniaCommon.Utils;
+using FenvoniaCommon.BaseControls;
 
 namespace ZenvoTix.Panels
 {

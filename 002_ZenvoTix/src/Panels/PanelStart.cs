@@ -9,7 +9,6 @@ using FenvoniaCommon.BaseControls;
 using FenvoniaCommon.FileHelpers;
 using FenvoniaCommon.BaseForms;
 using FenvoniaCommon.Utils;
-using FenvoniaCommon._COM_FUNC;
 using ZenvoTix.Devices;
 using ZenvoTix.Properties;
 

@@ -1,17 +1,5 @@
-using AF100X;
 using TeldaRia;
-using ZenvoTix.Dialogs;
-using ZenvoTix.Forms;
-using ZenvoTix.Functions;
 using FenvoniaCommon;
-using FenvoniaCommon.BLE;
-using FenvoniaCommon.Classes;
-using FenvoniaCommon.Common;
-using FenvoniaCommon.FirmwareClasses;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
 using System.Collections.Generic;
 using System.Data.SqlTypes;
 using System.Drawing;
@@ -23,7 +11,6 @@ using Windows.Devices.Bluetooth.GenericAttributeProfile;
 using Windows.Security.Cryptography;
 using Windows.Security.Cryptography.Core;
 using Windows.Storage.Streams;
-using static TeldaRia.TeldaRia;
 
 namespace ZenvoTix.Panels
 {

@@ -1,12 +1,6 @@
-using ZenvoTix.Devices.AF100X;
-using ZenvoTix.LogSystem;
-using ZenvoTix.Panels.Report;
-using ZenvoTix.Tools;
-using ZenvoTix.Tools.Ext;
 using FenvoniaCommon;
 using FenvoniaCommon.BaseControls;
 using FenvoniaCommon.BaseForms;
-using DataGridViewAutoFilter;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,5 +1,4 @@
 using FenvoniaCommon;
-using ZenvoTix.Log;
 using ZenvoTix.Panels;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using FenvoniaCommon;
 using FenvoniaCommon.Utils;
-using ZenvoTix.FenvoniaLib;
 
 using System.Threading;
 using ZenvoTix.Reports;

@@ -9,8 +9,6 @@ using System.ComponentModel;
 
 using FenvoniaCommon;
 using FenvoniaCommon.Utils;
-using FenvoniaCommon.BaseTools;
-using FenvoniaCommon.BaseCustom;
 using FenvoniaCommon.BaseForms;
 using FenvoniaCommon.BaseControls;
 

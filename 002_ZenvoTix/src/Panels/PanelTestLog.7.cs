@@ -10,7 +10,6 @@ using FenvoniaCommon;
 using FenvoniaCommon.BaseControls;
 using FenvoniaCommon.BaseForms;
 using FenvoniaCommon.FileHelpers;
-using FenvoniaCommon.Serials;
 using FenvoniaCommon.Utils;
 
 namespace ZenvoTix.Panels

@@ -1,12 +1,5 @@
 using FenvoniaCommon;
 using FenvoniaCommon.BaseForms;
-using FenvoniaCommon.II_DELAY;
-using FenvoniaCommon.SW;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -15,10 +8,6 @@ using System.Linq;
 using System.Runtime.InteropServices.WindowsRuntime;
 using System.Windows.Forms;
 using Windows.Foundation.Collections;
-using static ZenvoTix.Panels._DEF_MAINWINDOW;
-using static ZenvoTix.Panels._DEF_VALUE;
-using static FenvoniaCommon.Devices.DeviceAGC;
-using static FenvoniaCommon.Devices.DeviceMPC2;
 
 
 namespace ZenvoTix.Panels

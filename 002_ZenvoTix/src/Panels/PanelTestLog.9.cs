@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using FenvoniaCommon;
 using FenvoniaCommon.BaseControls;
-using FenvoniaCommon.Data;
 
 namespace ZenvoTix.Panels
 {

@@ -3,10 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using ZenvoTix.Panels;
 using FenvoniaCommon.BaseControls;
-using FenvoniaCommon.Control;
-using FenvoniaCommon.FormItems;
 using FenvoniaCommon.Utils;
-using ZenvoTix.Forms;
 
 namespace ZenvoTix.Panels
 {

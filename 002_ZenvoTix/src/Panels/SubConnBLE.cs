@@ -1,4 +1,3 @@
-using ZenvoTix.Forms;
 using FenvoniaCommon;
 using FenvoniaCommon.BaseControls;
 using FenvoniaCommon.BaseForms;

@@ -114,7 +114,7 @@ namespace ZenvoTix.Panels
             }
             catch (Exception ex)
             {
-                Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/TestLogReceivedCallback: " + ex.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/TestLogReceivedCallback: " + ex.Message);
             }
         }
 
@@ -163,7 +163,7 @@ namespace ZenvoTix.Panels
                 // Clears the flag on failure too, so later DataReceived events are not ignored for
                 // good.
                 _dataReceiving = false;
-                Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/TestLogReceivedCallback: " + ex.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/TestLogReceivedCallback: " + ex.Message);
             }
         }
 
@@ -230,7 +230,7 @@ namespace ZenvoTix.Panels
             }
             catch (Exception ex)
             {
-                Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/DequeueWorker_DoWork: " + ex.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/DequeueWorker_DoWork: " + ex.Message);
             }
         }
 
@@ -325,7 +325,7 @@ namespace ZenvoTix.Panels
             }
             catch (Exception ex)
             {
-                Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/DequeueWorker_DoWork: " + ex.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/DequeueWorker_DoWork: " + ex.Message);
             }
         }
         /// <summary>
@@ -407,7 +407,7 @@ namespace ZenvoTix.Panels
             }
             catch (Exception ex)
             {
-                Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/DecodeResponse: " + ex.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/DecodeResponse: " + ex.Message);
             }
         }
         /// <summary>
@@ -484,7 +484,7 @@ namespace ZenvoTix.Panels
             }
             catch (Exception ex)
             {
-                Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/DecodeResponse: " + ex.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/DecodeResponse: " + ex.Message);
             }
         }
 
@@ -602,7 +602,7 @@ namespace ZenvoTix.Panels
             }
             catch (Exception ex)
             {
-                Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/Connect: " + ex.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/Connect: " + ex.Message);
             }
 
             return false;
@@ -629,7 +629,7 @@ namespace ZenvoTix.Panels
             }
             catch (Exception ex)
             {
-                Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/Reset: " + ex.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/Reset: " + ex.Message);
             }
         }
 
@@ -699,7 +699,7 @@ namespace ZenvoTix.Panels
             }
             catch (Exception ex)
             {
-                Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/SendPacketAsync: " + ex.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/SendPacketAsync: " + ex.Message);
             }
         }
         /// <summary>
@@ -773,7 +773,7 @@ namespace ZenvoTix.Panels
             }
             catch (Exception ex)
             {
-                Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/SendPacketAsync: " + ex.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("SubConnSerial/SendPacketAsync: " + ex.Message);
             }
         }
     }

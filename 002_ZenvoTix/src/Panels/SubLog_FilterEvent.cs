@@ -76,7 +76,7 @@ namespace ZenvoTix.Panels
             }
             catch (Exception ex)
             {
-                Utils._SYSTEM_LOG.F_ERROR("SubLog_Filter/ResetEventList: " + ex.Message);
+                FenvoniaCommon.Utils._SYSTEM_LOG.F_ERROR("SubLog_Filter/ResetEventList: " + ex.Message);
             }
         }
 

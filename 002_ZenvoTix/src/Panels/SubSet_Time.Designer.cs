@@ -7,31 +7,31 @@ namespace ZenvoTix.Panels {
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        private AlcofindCommon.BaseControls.J13_LabelText_White_B lblText_Start;
-        private AlcofindCommon.BaseControls.J13_LabelText_White_B lblText_Restart;        
-        private AlcofindCommon.BaseControls.J13_LabelText_White_B lblText_Blocking;
-        private AlcofindCommon.BaseControls.J13_LabelText_White_B lblText_ServiceDate;
-        private AlcofindCommon.BaseControls.O10_OnOff_Base on_ServiceDate;
+        private FenvoniaCommon.BaseControls.J13_LabelText_White_B lblText_Start;
+        private FenvoniaCommon.BaseControls.J13_LabelText_White_B lblText_Restart;        
+        private FenvoniaCommon.BaseControls.J13_LabelText_White_B lblText_Blocking;
+        private FenvoniaCommon.BaseControls.J13_LabelText_White_B lblText_ServiceDate;
+        private FenvoniaCommon.BaseControls.O10_OnOff_Base on_ServiceDate;
 
-        private AlcofindCommon.BaseControls.K10_LabelWhite lbl_LockOut;
-        private AlcofindCommon.BaseControls.O10_OnOff_Base on_LockOut;
+        private FenvoniaCommon.BaseControls.K10_LabelWhite lbl_LockOut;
+        private FenvoniaCommon.BaseControls.O10_OnOff_Base on_LockOut;
         
-        private AlcofindCommon.BaseControls.J13_LabelText_White_B lblText_GracePeriod;
+        private FenvoniaCommon.BaseControls.J13_LabelText_White_B lblText_GracePeriod;
 
-        private AlcofindCommon.BaseControls.K10_LabelWhite lbl_RangeGrace;
-        private AlcofindCommon.BaseControls.K10_LabelWhite lbl_RangeStart;        
-        private AlcofindCommon.BaseControls.K10_LabelWhite lbl_RangeRestart;
-        private AlcofindCommon.BaseControls.K10_LabelWhite lbl_RangeBlocking;
+        private FenvoniaCommon.BaseControls.K10_LabelWhite lbl_RangeGrace;
+        private FenvoniaCommon.BaseControls.K10_LabelWhite lbl_RangeStart;        
+        private FenvoniaCommon.BaseControls.K10_LabelWhite lbl_RangeRestart;
+        private FenvoniaCommon.BaseControls.K10_LabelWhite lbl_RangeBlocking;
 
-        private AlcofindCommon.BaseControls.J20_LabelText_MinMax minMax_MultiRetest;
+        private FenvoniaCommon.BaseControls.J20_LabelText_MinMax minMax_MultiRetest;
 
-        private AlcofindCommon.BaseControls.K10_LabelWhite lbl_RangeMultiRetest;
+        private FenvoniaCommon.BaseControls.K10_LabelWhite lbl_RangeMultiRetest;
 
-        private AlcofindCommon.BaseControls.K10_LabelWhite lbl_RangeServiceDate;
+        private FenvoniaCommon.BaseControls.K10_LabelWhite lbl_RangeServiceDate;
 
-        private AlcofindCommon.BaseControls.K10_LabelWhite lbl_RangeRetest;
-        private AlcofindCommon.BaseControls.J20_LabelText_MinMax minMax_Retest;
-        private AlcofindCommon.BaseControls.DoubleBufferPanel dpn_TimePart2;
+        private FenvoniaCommon.BaseControls.K10_LabelWhite lbl_RangeRetest;
+        private FenvoniaCommon.BaseControls.J20_LabelText_MinMax minMax_Retest;
+        private FenvoniaCommon.BaseControls.DoubleBufferPanel dpn_TimePart2;
 
         internal  string P_ServiceDate {
             get => lblText_ServiceDate.P_InputText;
@@ -129,24 +129,24 @@ namespace ZenvoTix.Panels {
         /// </summary>
         private void InitializeComponent() {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SubSet_Time));
-            this.lblText_Start = new AlcofindCommon.BaseControls.J13_LabelText_White_B();
-            this.lblText_Restart = new AlcofindCommon.BaseControls.J13_LabelText_White_B();
-            this.lblText_Blocking = new AlcofindCommon.BaseControls.J13_LabelText_White_B();
-            this.lblText_ServiceDate = new AlcofindCommon.BaseControls.J13_LabelText_White_B();
-            this.on_ServiceDate = new AlcofindCommon.BaseControls.O10_OnOff_Base();
-            this.lbl_LockOut = new AlcofindCommon.BaseControls.K10_LabelWhite();
-            this.on_LockOut = new AlcofindCommon.BaseControls.O10_OnOff_Base();
-            this.lblText_GracePeriod = new AlcofindCommon.BaseControls.J13_LabelText_White_B();
-            this.lbl_RangeGrace = new AlcofindCommon.BaseControls.K10_LabelWhite();
-            this.lbl_RangeStart = new AlcofindCommon.BaseControls.K10_LabelWhite();           
-            this.lbl_RangeRestart = new AlcofindCommon.BaseControls.K10_LabelWhite();
-            this.lbl_RangeBlocking = new AlcofindCommon.BaseControls.K10_LabelWhite();
-            this.minMax_MultiRetest = new AlcofindCommon.BaseControls.J20_LabelText_MinMax();
-            this.lbl_RangeMultiRetest = new AlcofindCommon.BaseControls.K10_LabelWhite();
-            this.lbl_RangeServiceDate = new AlcofindCommon.BaseControls.K10_LabelWhite();
-            this.lbl_RangeRetest = new AlcofindCommon.BaseControls.K10_LabelWhite();
-            this.minMax_Retest = new AlcofindCommon.BaseControls.J20_LabelText_MinMax();
-            this.dpn_TimePart2 = new AlcofindCommon.BaseControls.DoubleBufferPanel();
+            this.lblText_Start = new FenvoniaCommon.BaseControls.J13_LabelText_White_B();
+            this.lblText_Restart = new FenvoniaCommon.BaseControls.J13_LabelText_White_B();
+            this.lblText_Blocking = new FenvoniaCommon.BaseControls.J13_LabelText_White_B();
+            this.lblText_ServiceDate = new FenvoniaCommon.BaseControls.J13_LabelText_White_B();
+            this.on_ServiceDate = new FenvoniaCommon.BaseControls.O10_OnOff_Base();
+            this.lbl_LockOut = new FenvoniaCommon.BaseControls.K10_LabelWhite();
+            this.on_LockOut = new FenvoniaCommon.BaseControls.O10_OnOff_Base();
+            this.lblText_GracePeriod = new FenvoniaCommon.BaseControls.J13_LabelText_White_B();
+            this.lbl_RangeGrace = new FenvoniaCommon.BaseControls.K10_LabelWhite();
+            this.lbl_RangeStart = new FenvoniaCommon.BaseControls.K10_LabelWhite();           
+            this.lbl_RangeRestart = new FenvoniaCommon.BaseControls.K10_LabelWhite();
+            this.lbl_RangeBlocking = new FenvoniaCommon.BaseControls.K10_LabelWhite();
+            this.minMax_MultiRetest = new FenvoniaCommon.BaseControls.J20_LabelText_MinMax();
+            this.lbl_RangeMultiRetest = new FenvoniaCommon.BaseControls.K10_LabelWhite();
+            this.lbl_RangeServiceDate = new FenvoniaCommon.BaseControls.K10_LabelWhite();
+            this.lbl_RangeRetest = new FenvoniaCommon.BaseControls.K10_LabelWhite();
+            this.minMax_Retest = new FenvoniaCommon.BaseControls.J20_LabelText_MinMax();
+            this.dpn_TimePart2 = new FenvoniaCommon.BaseControls.DoubleBufferPanel();
             this.dpn_TimePart2.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
-using AlcofindCommon;
-using AlcofindCommon.Utils;
-using AlcofindCommon.BaseControls;
-using static AlcofindCommon.Settings.Alcofind_Spec;
-using AlcofindCommon.DataManage;
+using FenvoniaCommon;
+using FenvoniaCommon.Utils;
+using FenvoniaCommon.BaseControls;
 
 namespace ZenvoTix.Panels {
     public partial class SubSet_Time : UserControl {

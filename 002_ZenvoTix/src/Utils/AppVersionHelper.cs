@@ -16,6 +16,16 @@ namespace ZenvoTix.Utils
         {
             try
             {
+                return PublishVersion();
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+
+            // Kept apart so that a runtime without System.Deployment (Mono) fails inside the try above.
+            static Version PublishVersion()
+            {
                 // Not installed through ClickOnce, so there is no publish version.
                 if (!ApplicationDeployment.IsNetworkDeployed)
                 {
@@ -23,10 +33,6 @@ namespace ZenvoTix.Utils
                 }
 
                 return ApplicationDeployment.CurrentDeployment.CurrentVersion;
-            }
-            catch (Exception)
-            {
-                return null;
             }
         }
     }

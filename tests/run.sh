@@ -1,0 +1,21 @@
+#!/usr/bin/env bash
+# Builds the solution and runs every test under Mono (inside Xvfb when there is no display).
+# Prints xunit's summary and a closing line "N passed, N failed"; exits non-zero on any failure.
+set -uo pipefail
+cd "$(dirname "$0")/.."
+dotnet build ZenvoTix.slnx -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
+runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+export MONO_IOMAP=all
+cmd=(mono "$runner" tests/ZenvoTix.Tests/bin/Debug/net48/ZenvoTix.Tests.dll -noshadow -parallel none)
+if [ -z "${DISPLAY:-}" ]; then cmd=(xvfb-run -a -s "-screen 0 1600x1000x24" "${cmd[@]}"); fi
+"${cmd[@]}" 2>&1 | tee /tmp/zenvotix-tests.log
+rc=${PIPESTATUS[0]}
+summary=$(grep -E 'Total: [0-9]+' /tmp/zenvotix-tests.log | tail -1)
+total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
+errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
+failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
+skipped=$(sed -E 's/.*Skipped: ([0-9]+).*/\1/' <<<"$summary")
+if [ -z "$summary" ]; then echo "0 passed, 1 failed"; exit 1; fi
+failed=$((failed + errors))
+echo "$((total - failed - skipped)) passed, $failed failed"
+[ "$rc" = 0 ] && [ "$failed" = 0 ]
