@@ -1,0 +1,8 @@
+using System;
+
+namespace FenvoniaCommon.Utils
+{
+    public class BLEEventArg : EventArgs
+    {
+    }
+}
