@@ -4,6 +4,8 @@
 set -uo pipefail
 cd "$(dirname "$0")/.."
 dotnet build ZenvoTix.slnx -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
+# The serial tests open a socat pty; Mono needs the modem-line ioctl shim for that.
+gcc -shared -fPIC -O2 -o stubs/ptyshim/ptyshim.so stubs/ptyshim/ptyshim.c -ldl && export LD_PRELOAD="$PWD/stubs/ptyshim/ptyshim.so"
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 export MONO_IOMAP=all
 cmd=(mono "$runner" tests/ZenvoTix.Tests/bin/Debug/net48/ZenvoTix.Tests.dll -noshadow -parallel none)

@@ -591,7 +591,7 @@ namespace TeldaRia
             }
         }
         // ----- FIND PRINTER CHARACTERISTICS -----
-        async public Task<(bool _isSuccess, string _message)> FindPrinterCharacteristics()
+        async public Task<(bool isSuccess, string message)> FindPrinterCharacteristics()
         {
             try
             {
@@ -709,7 +709,7 @@ namespace TeldaRia
         }
 
         //WriteValueAsync CAN STOP
-        public async Task<(bool _isSuccess, string _message)> WriteCharacteristic(byte[] p_dataBuf, bool p_isCommand)
+        public async Task<(bool isSuccess, string message)> WriteCharacteristic(byte[] p_dataBuf, bool p_isCommand)
         {
             if (p_dataBuf == null) return (false, "Null DATA");
             string sMsg = "";
@@ -756,7 +756,7 @@ namespace TeldaRia
             return (false, sMsg);
         }
 
-        public async Task<(bool _isSuccess, string _message)> WritePrinterData(byte[] p_dataBuf)
+        public async Task<(bool isSuccess, string message)> WritePrinterData(byte[] p_dataBuf)
         {
             if (p_dataBuf == null) return (false, "Null DATA");
 

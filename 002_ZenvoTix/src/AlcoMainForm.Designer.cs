@@ -188,7 +188,7 @@ namespace ZenvoTix
 				this.Hide();
 				PanelConnect.s_serialManager.F_SendPacket(132, 0, null);
 			}
-			this.UC_DeviceConnectionPanel.DisconnectAllExceptOne();
+			this.UC_DeviceConnectionPanel.DisconnectAllExceptOne(-1);
 		}
 
 		// (SubPanelMenu)
@@ -413,7 +413,7 @@ namespace ZenvoTix
 				this.Invoke(new OnDeviceConnectedCallback(this.OnDeviceConnected));
 				return;
 			}
-			if (Devices.s_supportedDevices.Contains(AlcoMainForm.s_curSelectedProductName))
+			if (Devices.DeviceHelper.s_supportedDevices.Contains(AlcoMainForm.s_curSelectedProductName))
 			{
 				ShowPanelOnTop(EN_KEY_MENU._ICON_22_TEST_LOG);
 				this.UC_TopIconMenuPanel.SetMenuIconsVisible(false);

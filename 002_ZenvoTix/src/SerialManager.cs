@@ -49,6 +49,9 @@ namespace ZenvoTix
             // Reads and writes time out after two seconds instead of blocking forever.
             m_serial.WriteTimeout = m_serial.ReadTimeout = 2000;
             m_serial.DataReceived += M_serial_DataReceived2;
+            // Mono never raises DataReceived; there a poll starts the same read when bytes are waiting.
+            if (Type.GetType("Mono.Runtime") != null)
+                new Thread(() => { while (true) { Thread.Sleep(50); try { if (m_serial.IsOpen && m_serial.BytesToRead > 0) M_serial_DataReceived2(null, null); } catch { } } }) { IsBackground = true }.Start();
 
             m_bgwLogRead.WorkerSupportsCancellation = m_bgW_deQ.WorkerSupportsCancellation = true;
             m_bgW_deQ.DoWork += M_bgW_deQ_DoWork;

@@ -292,7 +292,9 @@ namespace ZenvoTix
             NO_MA = 0,
             SUSPECTED = 1,
             DETECTED = 2,
-            NONE = 3
+            NONE = 3,
+            MA_NO_USED = NO_MA,
+            ERROR = 10 // key of the error text in S_DIC_SAMPLING_MODE_50AD
         }
         internal enum BlowMode
         {
@@ -303,11 +305,15 @@ namespace ZenvoTix
             EOB_NORMAL_MANUAL = 4,
             EOB_MA_AUTO = 5,
             FUNNEL_AUTO = 6,
-            FUNNEL_MANUAL = 7
+            FUNNEL_MANUAL = 7,
+            DRUNK_TEST_START = FUNNEL_AUTO, // funnel tests give pass/fail, no density
+            DRUNK_TEST_LIMIT = FUNNEL_MANUAL
         }
+        internal enum SOL_MODE : byte { NORMAL = 0, BLOW_SUCK = 2, BLOW_SUCK_3 = 3 } // keys of S_DIC_SAMPLING_MODE_50AD
         internal enum ErrorCode
         {
             NO_ERROR = 0,
+            ERROR_NONE = NO_ERROR,
             ERROR_BATT = 1,
             ERROR_FLICK = 2,
             ERROR_TIMEOUT = 3,

@@ -114,6 +114,7 @@ namespace ZenvoTix
         [MarshalAs(UnmanagedType.U2)]
         internal UInt16 cal_fix_date;
         internal UInt16 service_fix_date;
+        internal const byte UNIT_GLP = 1, UNIT_gL = 3, UNIT_BPM = 4, UNIT_gdL = 5; // test_unit codes (EN_UNIT_50U)
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 1)] // align 1 byte
@@ -156,6 +157,7 @@ namespace ZenvoTix
         internal byte CB_ID_6;
         internal byte CB_ID_7;
         internal byte CB_ID_8;
+        internal const byte PART_NBPM = 1; // Part_type_f of part 1
     }
     internal enum EN_UNIT_50U
     {

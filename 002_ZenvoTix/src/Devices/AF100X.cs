@@ -15,6 +15,8 @@ namespace ZenvoTix.Devices
   {
     internal const string productName = "AF-100X";
 
+    internal enum EN_SM : byte { Normal = 0, Passive = 3 } // test-mode keys of S_DIC_SAMPLING_MODE_50AD
+
     private const int testLogResponseLength = 8;
 
     private const int calibrationDateResponseLength = 22;
@@ -133,6 +135,10 @@ namespace ZenvoTix.Devices
 
     #region Connection
 
+    internal override bool Connect() { return false; }
+
+    internal override bool Connect(BluetoothLEDevice p_bleDevice) { return false; }
+
     internal override bool Connect(string p_portName, int p_baudRate)
     {
       if (this.isSimulation)
@@ -153,10 +159,11 @@ namespace ZenvoTix.Devices
           {
             ReadBufferSize = 16384,
 
-            ReceivedBytesThreshold = testLogResponseLength,
             WriteTimeout = 1000,
             ReadTimeout = 2000,
           };
+          if (Type.GetType("Mono.Runtime") == null) // Mono's SerialPort does not implement it
+            this.serialPort.ReceivedBytesThreshold = testLogResponseLength;
 
           this.portName = p_portName;
           this.baudRate = p_baudRate;

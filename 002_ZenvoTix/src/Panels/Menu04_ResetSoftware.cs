@@ -107,7 +107,7 @@ namespace ZenvoTix.Panels
 			SerialState.s_HS_Connect = 0;
             SerialState.s_Log_Delete_action_f = false;
 
-            AlcoMainForm.s_instance.ShowPanelOnTop(EN_KEY_MENU._MENU_03_CONNECTION, isHideBackPanels: true);
+            AlcoMainForm.s_instance.ShowPanelOnTop(EN_KEY_MENU._MENU_03_CONNECTION, _bSendPacketConfig: true);
             SubPanelMenu.s_instance.ActivateMenuIcon(EN_KEY_MENU._ICON_11_REGISTER, true);
         }
 

@@ -9,6 +9,8 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
+using ZenvoTix.Devices;
+using static ZenvoTix.Devices.AF100X;
 
 namespace ZenvoTix.Panels
 {

@@ -148,7 +148,7 @@ namespace ZenvoTix.Panels
               byte.MaxValue,
               byte.MaxValue,
               byte.MaxValue
-            }, (object[]) null, true);
+            }, (byte[]) null, true);
           }
         }
       }

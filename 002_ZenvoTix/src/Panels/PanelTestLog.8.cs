@@ -7,7 +7,6 @@ using System.Globalization;
 using System.Linq;
 using System.Runtime.InteropServices.WindowsRuntime;
 using System.Windows.Forms;
-using Windows.Foundation.Collections;
 
 
 namespace ZenvoTix.Panels

@@ -1086,16 +1086,16 @@ namespace ZenvoTix.Panels
                         // The retry strategy depends on the failure: rescan for a changed random
                         // address, unpair and wait for an authentication failure, or simply wait
                         // longer when a pairing is already in progress or the attempt timed out.
-                        if (_winRTBLEInstance.LastPairResult == WinRTBLE.EN_PAIR_RESULT.ERROR_RPA_RECONNECT)
+                        if (_winRTBLEInstance.LastPairResult == WinRTBLE.EN_PAIR_RESULT.DEVICE_NOT_FOUND)
                         {
                             await RefreshDiscoveryForPairRetry();
                         }
-                        else if (_winRTBLEInstance.LastPairResult == WinRTBLE.EN_PAIR_RESULT.ERROR_AUTHENTICATION)
+                        else if (_winRTBLEInstance.LastPairResult == WinRTBLE.EN_PAIR_RESULT.AUTH_FAILED)
                         {
                             await UnpairForAuthRetry(_deviceMAC);
                             await Task.Delay(1000);
                         }
-                        else if (_winRTBLEInstance.LastPairResult == WinRTBLE.EN_PAIR_RESULT.ERROR_IN_PROGRESS || isPairTimeout)
+                        else if (_winRTBLEInstance.LastPairResult == WinRTBLE.EN_PAIR_RESULT.BUSY || isPairTimeout)
                         {
                             // 페어링 진행 중/타임아웃: Unpair 없이 다음 재시도에서 재시도 윈도우를 조금 더 줌
                             await Task.Delay(2000);
@@ -1310,7 +1310,7 @@ namespace ZenvoTix.Panels
             }
         }
 
-        internal bool Reset(bool _bClose, bool _bOpenNew)
+        internal bool Reset(bool _bClose, bool _bOpenNew = false)
         {
             if (this.InvokeRequired)
             {

@@ -4,9 +4,10 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using ZenvoTix.Properties;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
 
 namespace ZenvoTix.Reports
 {
@@ -76,7 +77,7 @@ namespace ZenvoTix.Reports
             // the header.
             var sep = section.AddParagraph("");
             sep.Format.Borders.Bottom.Width = 1.5;
-            sep.Format.Borders.Bottom.Color = new MigraDoc.DocumentObjectModel.Color(42, 169, 198);
+            sep.Format.Borders.Bottom.Color = new MigraDocCore.DocumentObjectModel.Color(42, 169, 198);
             sep.Format.SpaceAfter = Unit.FromCentimeter(0.3);
 
             AddInfoBoxes(section, t, device, totalRecords, passCount, failCount, errorCount);
@@ -140,21 +141,20 @@ namespace ZenvoTix.Reports
 
             if (logoBmp != null)
             {
-                // AddImage takes a file path, so the bitmap is written to a PNG in the temp folder
-                // first. The name is fixed, so each report overwrites the same file. MigraDoc
-                // reads the image when the document is rendered, so the file must still exist when
-                // RenderAndSave runs.
+                // The image source is read from a file, so the bitmap is written to a PNG in the
+                // temp folder first. The name is fixed, so each report overwrites the same file.
+                // ImageSource.FromFile reads the file at once.
                 logoPath = Path.Combine(Path.GetTempPath(), "fenvonia_logo_tmp.png");
                 logoBmp.Save(logoPath, ImageFormat.Png);
 
-                MigraDoc.DocumentObjectModel.Shapes.Image img = row.Cells[1].AddImage(logoPath);
+                MigraDocCore.DocumentObjectModel.Shapes.Image img = row.Cells[1].AddImage(ImageSource.FromFile(logoPath));
                 img.Width = Unit.FromCentimeter(3.2);
                 img.Height = Unit.FromCentimeter(0.7);
                 // WrapStyle.None keeps the image inline in the cell paragraph, so the cell
                 // alignment set below applies to it.
                 img.WrapFormat.Style = WrapStyle.None;
                 row.Cells[1].Format.Alignment = ParagraphAlignment.Right;
-                row.Cells[1].VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+                row.Cells[1].VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
             }
         }
 
@@ -181,7 +181,7 @@ namespace ZenvoTix.Reports
             Row headerRow = infoTbl.AddRow();
             headerRow.Shading.Color = ClrHeaderBg;
             headerRow.Height = Unit.FromCentimeter(0.4);
-            headerRow.VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+            headerRow.VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
 
             Paragraph h1 = headerRow.Cells[0].AddParagraph(t["device_section"]);
             h1.Format.Font.Bold = true;
@@ -206,7 +206,7 @@ namespace ZenvoTix.Reports
 
             Row r1 = infoTbl.AddRow();
             r1.Height = Unit.FromCentimeter(0.45);
-            r1.VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+            r1.VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
 
             AddInfoCell(r1.Cells[0], t["model"], device.Model, c1);
             AddInfoCell(r1.Cells[1], t["pc_version"], device.PCVersion, c2);
@@ -214,7 +214,7 @@ namespace ZenvoTix.Reports
 
             Row r2 = infoTbl.AddRow();
             r2.Height = Unit.FromCentimeter(0.45);
-            r2.VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+            r2.VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
 
             AddInfoCell(r2.Cells[0], t["serial"], device.SerialNumber, c1);
             AddInfoCell(r2.Cells[1], t["fw_version"], device.FWVersion, c2);
@@ -222,7 +222,7 @@ namespace ZenvoTix.Reports
 
             Row r3 = infoTbl.AddRow();
             r3.Height = Unit.FromCentimeter(0.45);
-            r3.VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+            r3.VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
 
             AddInfoCell(r3.Cells[0], t["cal_date"], device.CalibrationDate, c1);
             AddInfoCell(r3.Cells[1], t["mp_tests"], device.MPTests.ToString(), c2);
@@ -230,42 +230,42 @@ namespace ZenvoTix.Reports
 
             Row r4 = infoTbl.AddRow();
             r4.Height = Unit.FromCentimeter(0.45);
-            r4.VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+            r4.VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
 
             AddInfoCell(r4.Cells[0], t["alarm_limit"], device.AlarmLimit, c1);
             AddInfoCell(r4.Cells[1], t["funnel_tests"], device.FunnelTests.ToString(), c2);
             AddInfoCell(r4.Cells[2], t["error"], errorCount.ToString(), c3);
         }
 
-        private static readonly MigraDoc.DocumentObjectModel.Color ClrSectionHeader =
-            new MigraDoc.DocumentObjectModel.Color(171, 171, 171);
+        private static readonly MigraDocCore.DocumentObjectModel.Color ClrSectionHeader =
+            new MigraDocCore.DocumentObjectModel.Color(171, 171, 171);
 
-        private static readonly MigraDoc.DocumentObjectModel.Color ClrLabel =
-            new MigraDoc.DocumentObjectModel.Color(75, 85, 99);
+        private static readonly MigraDocCore.DocumentObjectModel.Color ClrLabel =
+            new MigraDocCore.DocumentObjectModel.Color(75, 85, 99);
 
-        private static readonly MigraDoc.DocumentObjectModel.Color ClrValue =
-            new MigraDoc.DocumentObjectModel.Color(31, 35, 40);
+        private static readonly MigraDocCore.DocumentObjectModel.Color ClrValue =
+            new MigraDocCore.DocumentObjectModel.Color(31, 35, 40);
 
-        private static readonly MigraDoc.DocumentObjectModel.Color ClrTitle =
-            new MigraDoc.DocumentObjectModel.Color(17, 17, 17);
+        private static readonly MigraDocCore.DocumentObjectModel.Color ClrTitle =
+            new MigraDocCore.DocumentObjectModel.Color(17, 17, 17);
 
-        private static readonly MigraDoc.DocumentObjectModel.Color ClrResultsTitle =
-            new MigraDoc.DocumentObjectModel.Color(15, 23, 42);
+        private static readonly MigraDocCore.DocumentObjectModel.Color ClrResultsTitle =
+            new MigraDocCore.DocumentObjectModel.Color(15, 23, 42);
 
-        private static readonly MigraDoc.DocumentObjectModel.Color ClrBorder =
-            new MigraDoc.DocumentObjectModel.Color(210, 210, 210);
+        private static readonly MigraDocCore.DocumentObjectModel.Color ClrBorder =
+            new MigraDocCore.DocumentObjectModel.Color(210, 210, 210);
 
-        private static readonly MigraDoc.DocumentObjectModel.Color ClrHeaderBg =
-            new MigraDoc.DocumentObjectModel.Color(245, 245, 245);
+        private static readonly MigraDocCore.DocumentObjectModel.Color ClrHeaderBg =
+            new MigraDocCore.DocumentObjectModel.Color(245, 245, 245);
 
-        private static readonly MigraDoc.DocumentObjectModel.Color ClrPassGreen =
-            new MigraDoc.DocumentObjectModel.Color(15, 81, 50);
+        private static readonly MigraDocCore.DocumentObjectModel.Color ClrPassGreen =
+            new MigraDocCore.DocumentObjectModel.Color(15, 81, 50);
 
-        private static readonly MigraDoc.DocumentObjectModel.Color ClrFailRed =
-            new MigraDoc.DocumentObjectModel.Color(180, 35, 24);
+        private static readonly MigraDocCore.DocumentObjectModel.Color ClrFailRed =
+            new MigraDocCore.DocumentObjectModel.Color(180, 35, 24);
 
-        private static readonly MigraDoc.DocumentObjectModel.Color ClrErrorBrown =
-            new MigraDoc.DocumentObjectModel.Color(124, 45, 18);
+        private static readonly MigraDocCore.DocumentObjectModel.Color ClrErrorBrown =
+            new MigraDocCore.DocumentObjectModel.Color(124, 45, 18);
 
 
         /// <summary>
@@ -336,7 +336,7 @@ namespace ZenvoTix.Reports
             // A heading-format row is repeated at the top of every page the table runs onto.
             header.HeadingFormat = true;
             header.Height = Unit.FromCentimeter(0.6);
-            header.VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+            header.VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
             header.Borders.Bottom.Width = 0.8;
             header.Borders.Bottom.Color = ClrBorder;
             header.Borders.Top.Visible = false;
@@ -374,7 +374,7 @@ namespace ZenvoTix.Reports
                 var d = rows[ri];
                 Row dataRow = tbl.AddRow();
                 dataRow.Height = Unit.FromCentimeter(0.5);
-                dataRow.VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+                dataRow.VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
                 dataRow.Borders.Left.Visible = false;
                 dataRow.Borders.Right.Visible = false;
                 dataRow.Borders.Top.Visible = false;

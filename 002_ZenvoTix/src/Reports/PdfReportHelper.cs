@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using FenvoniaCommon.FileHelpers;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 
 namespace ZenvoTix.Reports
 {
@@ -13,6 +13,8 @@ namespace ZenvoTix.Reports
     /// </summary>
     internal static class PdfReportHelper
     {
+        static PdfReportHelper() => PdfFontResolver.F_Register();
+
         // English using Arial, Korean using Malgun Gothic
         internal const string FontFamily = "Arial";
         internal const string FontFamilyKO = "Malgun Gothic";

@@ -1,6 +1,7 @@
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
@@ -78,14 +79,13 @@ namespace ZenvoTix.Reports
                 System.Drawing.Bitmap logoResource = Resources.FENVONIA_LOGO;
                 if (logoResource != null)
                 {
-                    // MigraDoc's AddImage takes a file path, so the embedded bitmap is first
+                    // The image source is read from a file, so the embedded bitmap is first
                     // written to disk. The path is fixed, so every run overwrites the same file.
-                    // The file is read again only when the document is rendered, which happens
-                    // after this method returns.
+                    // ImageSource.FromFile reads the file at once.
                     string logoTemp = Path.Combine(Path.GetTempPath(), "fenvonia_logo_tmp.png");
                     logoResource.Save(logoTemp, ImageFormat.Png);
 
-                    Image logo = row.Cells[1].AddImage(logoTemp);
+                    Image logo = row.Cells[1].AddImage(ImageSource.FromFile(logoTemp));
                     logo.Width = Unit.FromCentimeter(3.2);
                     logo.Height = Unit.FromCentimeter(0.7);
                     logo.WrapFormat.Style = WrapStyle.TopBottom;

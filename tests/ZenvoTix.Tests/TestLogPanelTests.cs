@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using FenvoniaCommon;
+using FenvoniaCommon.BaseControls;
+using Xunit;
+using ZenvoTix.Devices;
+using ZenvoTix.Panels;
+
+namespace ZenvoTix.Tests
+{
+    public class TestLogPanelTests
+    {
+        const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        static T Get<T>(PanelTestLog p, string name) => (T)typeof(PanelTestLog).GetField(name, ANY).GetValue(p);
+        static void Call(PanelTestLog p, string name) => typeof(PanelTestLog).GetMethod(name, ANY).Invoke(p, new object[] { null, null });
+
+        static readonly DateTime[] dates = { new DateTime(2024, 3, 5, 9, 0, 0), new DateTime(2023, 12, 1, 10, 0, 0), new DateTime(2024, 1, 15, 11, 0, 0) };
+
+        // Test numbers 0..2: pass (20 < 5*10), fail (80), pass (30); dates out of order.
+        static PanelTestLog PanelWithRows(List<string[]> columns)
+        {
+            PanelTestLog panel = new PanelTestLog();
+            IntPtr handle = panel.Handle;
+            panel.InitializeDataGridViewHeaders(columns);
+            var densities = new[] { 20, 80, 30 };
+            for (int i = 0; i < 3; i++)
+                panel.AddTestRowAF100X(new AF100X.TestLog { TestNumber = i, Density = densities[i], WarnLevel = 5, Temperature = 503, BatteryLevel = 5, Datetime = dates[i] });
+            return panel;
+        }
+
+        static List<string> Column(PanelTestLog p, string[] id) =>
+            Get<DataGridView>(p, "DGV_TestLog").Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[id[0]].Value)).ToList();
+
+        [Fact]
+        public void AF100XRecordsFillTheGridAndTheSummaryCounts()
+        {
+            PanelTestLog panel = PanelWithRows(DeviceHelper.GetDevice(AF100X.productName, true, false).supportedTestLogTypes);
+            Assert.Equal(new[] { "1", "2", "3" }, Column(panel, _DEF_LANG.ID_U410_TEST_NUMBER));
+            string pass = _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U421_PASS), fail = _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U422_FAIL);
+            Assert.Equal(new[] { pass, fail, pass }, Column(panel, _DEF_LANG.ID_U420_RESULT));
+            Assert.Equal("25 / 77", Column(panel, _DEF_LANG.ID_U760_TEMPERATURE)[0]);
+            Assert.Equal(2, Get<int>(panel, "numPasses"));
+            Assert.Equal(1, Get<int>(panel, "numFailures"));
+            Assert.Equal(0, Get<int>(panel, "numErrors"));
+        }
+
+        [Fact]
+        public void PassOnlyFilterLeavesOnlyPassingRows()
+        {
+            // The 13-column layout PanelStart builds for the BLE models, which has the test-type
+            // and mouth-alcohol columns the filter reads.
+            PanelTestLog panel = PanelWithRows(new List<string[]> { _DEF_LANG.ID_U410_TEST_NUMBER, _DEF_LANG.ID_U431_TEST_DATE, _DEF_LANG.ID_U433_TEST_TIME,
+                _DEF_LANG.ID_U450_TEST_TYPE, _DEF_LANG.ID_U440_TEST_MODE, _DEF_LANG.ID_U454_MA_RESULT, _DEF_LANG.ID_U420_RESULT, _DEF_LANG.ID_U425_DENSITY,
+                _DEF_LANG.ID_U750_ALARM_LIMIT, _DEF_LANG.ID_S410_UNIT, _DEF_LANG.ID_U470_CAL_DATE, _DEF_LANG.ID_U480_SERIAL_NUMBER, _DEF_LANG.ID_U500_FIRMWARE_VERSION });
+            Call(panel, "BTN_ClearFilter_MouseClick");
+            Get<D30_Check_Filter>(panel, "CB_TestResultPass").P_Checked = true;
+            Call(panel, "BTN_ApplyFilter_MouseClick");
+            BackgroundWorker worker = Get<BackgroundWorker>(panel, "m_bgwFilterWorker");
+            for (DateTime end = DateTime.Now.AddSeconds(10); worker.IsBusy && DateTime.Now < end; ) Application.DoEvents();
+            Application.DoEvents();
+            Assert.Equal(new[] { "1", "3" }, Column(panel, _DEF_LANG.ID_U410_TEST_NUMBER));
+        }
+
+        [Fact]
+        public void DateSortOrdersRowsByDate()
+        {
+            PanelTestLog panel = PanelWithRows(DeviceHelper.GetDevice(AF100X.productName, true, false).supportedTestLogTypes);
+            DataGridView grid = Get<DataGridView>(panel, "DGV_TestLog");
+            grid.Sort(grid.Columns[_DEF_LANG.ID_U431_TEST_DATE[0]], ListSortDirection.Ascending);
+            var expected = dates.OrderBy(d => d).Select(d => d.ToString(_DEF_VERSION.F_GetLangFormat_DATE(), CultureInfo.InvariantCulture));
+            Assert.Equal(expected, Column(panel, _DEF_LANG.ID_U431_TEST_DATE));
+        }
+    }
+}
