@@ -6,9 +6,11 @@ cd "$(dirname "$0")/.."
 dotnet build ZenvoTix.slnx -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 # The serial tests open a socat pty; Mono needs the modem-line ioctl shim for that.
 gcc -shared -fPIC -O2 -o stubs/ptyshim/ptyshim.so stubs/ptyshim/ptyshim.c -ldl && export LD_PRELOAD="$PWD/stubs/ptyshim/ptyshim.so"
-runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+# The runner sits beside the tests, so that without app domains the exe folder the program reads is theirs.
+bin=tests/ZenvoTix.Tests/bin/Debug/net48
+cp "$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')"/xunit.runner.console/2.9.3/tools/net48/* "$bin/"
 export MONO_IOMAP=all
-cmd=(mono "$runner" tests/ZenvoTix.Tests/bin/Debug/net48/ZenvoTix.Tests.dll -noshadow -parallel none)
+cmd=(mono "$bin/xunit.console.exe" "$bin/ZenvoTix.Tests.dll" -noshadow -parallel none -appdomains denied)
 if [ -z "${DISPLAY:-}" ]; then cmd=(xvfb-run -a -s "-screen 0 1600x1000x24" "${cmd[@]}"); fi
 "${cmd[@]}" 2>&1 | tee /tmp/zenvotix-tests.log
 rc=${PIPESTATUS[0]}

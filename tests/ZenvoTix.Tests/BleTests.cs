@@ -24,28 +24,18 @@ namespace ZenvoTix.Tests
         static readonly Lazy<bool> s_connected = new Lazy<bool>(StartAndConnect);
 
         static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, ANY).GetValue(o);
-        static T Ui<T>(Func<T> f) => (T)s_form.Invoke(f);
+        static T Ui<T>(Func<T> f) => UiThread.Get(f);
         static void WaitFor(Func<bool> done, int seconds = 30)
         {
             for (DateTime end = DateTime.Now.AddSeconds(seconds); !done(); Thread.Sleep(100))
                 Assert.True(DateTime.Now < end, "timed out");
         }
 
-        // The main form runs on its own UI thread; "AF-50AD" is picked on the start panel (which
-        // lays out the panels and starts the scan), then the first device found is connected.
+        // "AF-50AD" is picked on the start panel of the main form (which lays out the panels and
+        // starts the scan), then the first device found is connected.
         static bool StartAndConnect()
         {
-            var ready = new ManualResetEvent(false);
-            var ui = new Thread(() =>
-            {
-                s_form = new AlcoMainForm();
-                s_form.Show();
-                ready.Set();
-                Application.Run();
-            }) { IsBackground = true };
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            ready.WaitOne();
+            s_form = UiThread.MainForm;
             Ui(() =>
             {
                 PanelStart start = Field<PanelStart>(s_form, "UC_DeviceListPanel");

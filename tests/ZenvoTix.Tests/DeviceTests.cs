@@ -46,19 +46,22 @@ namespace ZenvoTix.Tests
         [Fact]
         public void AF50ADRecordWithoutMouthAlcoholShowsNoMA()
         {
-            // The panel as the main form holds it (its summary labels live on the main form).
-            PanelTestLog panel = (AlcoMainForm.s_instance ?? new AlcoMainForm()).UC_TestLogsDisplayPanel;
-            IntPtr handle = panel.Handle;
-            panel.InitializeDataGridViewHeaders(new List<string[]> { _DEF_LANG.ID_U410_TEST_NUMBER, _DEF_LANG.ID_U440_TEST_MODE, _DEF_LANG.ID_U454_MA_RESULT, _DEF_LANG.ID_U420_RESULT });
-            panel.AddTestRowAF50AD(new List<AF50AD_TestLog>
+            UiThread.Run(() =>
             {
-                new AF50AD_TestLog { TestNumber = 0, MA = AF50AD_TestLog.MouthAlcohol.NO_MA, Error = AF50AD_TestLog.ErrorCode.NO_ERROR, Datetime = new DateTime(2024, 5, 1, 8, 0, 0) },
-                new AF50AD_TestLog { TestNumber = 1, MA = AF50AD_TestLog.MouthAlcohol.NONE, Error = AF50AD_TestLog.ErrorCode.ERROR_BATT, Datetime = new DateTime(2024, 5, 2, 8, 0, 0) },
+                // The panel as the main form holds it (its summary labels live on the main form).
+                PanelTestLog panel = UiThread.MainForm.UC_TestLogsDisplayPanel;
+                IntPtr handle = panel.Handle;
+                panel.InitializeDataGridViewHeaders(new List<string[]> { _DEF_LANG.ID_U410_TEST_NUMBER, _DEF_LANG.ID_U440_TEST_MODE, _DEF_LANG.ID_U454_MA_RESULT, _DEF_LANG.ID_U420_RESULT });
+                panel.AddTestRowAF50AD(new List<AF50AD_TestLog>
+                {
+                    new AF50AD_TestLog { TestNumber = 0, MA = AF50AD_TestLog.MouthAlcohol.NO_MA, Error = AF50AD_TestLog.ErrorCode.NO_ERROR, Datetime = new DateTime(2024, 5, 1, 8, 0, 0) },
+                    new AF50AD_TestLog { TestNumber = 1, MA = AF50AD_TestLog.MouthAlcohol.NONE, Error = AF50AD_TestLog.ErrorCode.ERROR_BATT, Datetime = new DateTime(2024, 5, 2, 8, 0, 0) },
+                });
+                var grid = (DataGridView)typeof(PanelTestLog).GetField("DGV_TestLog", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(panel);
+                Assert.Equal(new[] { _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U456_NO_MA), _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U459_MA_OFF) },
+                    grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[_DEF_LANG.ID_U454_MA_RESULT[0]].Value)));
+                Assert.Equal(_DEF_LANG.GET_TEXT(_DEF_LANG.ID_U421_PASS), grid.Rows[0].Cells[_DEF_LANG.ID_U420_RESULT[0]].Value);
             });
-            var grid = (DataGridView)typeof(PanelTestLog).GetField("DGV_TestLog", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(panel);
-            Assert.Equal(new[] { _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U456_NO_MA), _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U459_MA_OFF) },
-                grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[_DEF_LANG.ID_U454_MA_RESULT[0]].Value)));
-            Assert.Equal(_DEF_LANG.GET_TEXT(_DEF_LANG.ID_U421_PASS), grid.Rows[0].Cells[_DEF_LANG.ID_U420_RESULT[0]].Value);
         }
 
         [Fact]
@@ -86,6 +89,7 @@ namespace ZenvoTix.Tests
         {
             using (var sim = new SimOnPty("login", "0", _DEF_VERSION.PART_TYPE.ToString(), "login-events.txt"))
             {
+                UiThread.Get(() => UiThread.MainForm);   // builds PanelConnect and its SerialManager
                 PanelConnect.s_curConnType = EN_CONN_TYPE.SERIAL;
                 SerialManager manager = PanelConnect.s_serialManager;
                 manager.F_StartReceiveSerial(sim.Port, 115200);

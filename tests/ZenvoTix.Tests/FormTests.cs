@@ -17,38 +17,44 @@ namespace ZenvoTix.Tests
         [Fact]
         public void MessageForm_ReturnsTheButtonPressed()
         {
-            using (var ask = new BaseMessageForm("Delete?", MessageButtons.OKCancel))
-                Assert.Equal(DialogResult.OK, ShowAndDo(ask, c => ((Button)c("BTN_OK")).PerformClick()));
-            using (var ask = new BaseMessageForm("Reset?", 2))
-                Assert.Equal(DialogResult.Cancel, ShowAndDo(ask, c => ((Button)c("BTN_Cancel")).PerformClick()));
+            UiThread.Run(() =>
+            {
+                using (var ask = new BaseMessageForm("Delete?", MessageButtons.OKCancel))
+                    Assert.Equal(DialogResult.OK, ShowAndDo(ask, c => ((Button)c("BTN_OK")).PerformClick()));
+                using (var ask = new BaseMessageForm("Reset?", 2))
+                    Assert.Equal(DialogResult.Cancel, ShowAndDo(ask, c => ((Button)c("BTN_Cancel")).PerformClick()));
+            });
         }
 
         [Fact]
         public void ScanLogForm_ReturnsTheRangeChosenByIndexOrDate()
         {
-            var byIndex = new BaseScanLogForm(50, 20);
-            Assert.Equal(DialogResult.OK, ShowAndDo(byIndex, c =>
+            UiThread.Run(() =>
             {
-                ((RadioButton)c("RB_ScanByIndex")).Checked = true;
-                ((NumericUpDown)c("NUD_IndexFrom")).Value = 5;
-                ((NumericUpDown)c("NUD_IndexTo")).Value = 12;
-                ((CheckBox)c("CB_Funnel")).Checked = false;
-                ((Button)c("BTN_OK")).PerformClick();
-            }));
-            Assert.True(byIndex.IsScanByIndex && byIndex.IsMouthpiece && !byIndex.IsFunnel && !byIndex.IsBoth);
-            Assert.Equal((5, 12), byIndex.IndexRange);
-            Assert.Equal(50, byIndex.TotalNumMP);
+                var byIndex = new BaseScanLogForm(50, 20);
+                Assert.Equal(DialogResult.OK, ShowAndDo(byIndex, c =>
+                {
+                    ((RadioButton)c("RB_ScanByIndex")).Checked = true;
+                    ((NumericUpDown)c("NUD_IndexFrom")).Value = 5;
+                    ((NumericUpDown)c("NUD_IndexTo")).Value = 12;
+                    ((CheckBox)c("CB_Funnel")).Checked = false;
+                    ((Button)c("BTN_OK")).PerformClick();
+                }));
+                Assert.True(byIndex.IsScanByIndex && byIndex.IsMouthpiece && !byIndex.IsFunnel && !byIndex.IsBoth);
+                Assert.Equal((5, 12), byIndex.IndexRange);
+                Assert.Equal(50, byIndex.TotalNumMP);
 
-            var byDate = new BaseScanLogForm(100);
-            Assert.Equal(DialogResult.OK, ShowAndDo(byDate, c =>
-            {
-                ((RadioButton)c("RB_ScanByDate")).Checked = true;
-                ((DateTimePicker)c("DTP_DateFrom")).Value = new DateTime(2025, 3, 1, 10, 30, 0);
-                ((DateTimePicker)c("DTP_DateTo")).Value = new DateTime(2025, 3, 5);
-                ((Button)c("BTN_OK")).PerformClick();
-            }));
-            Assert.True(byDate.IsScanByDate && !byDate.IsScanByIndex && !byDate.IsScanAll);
-            Assert.Equal((new DateTime(2025, 3, 1), new DateTime(2025, 3, 5)), byDate.DateRange);
+                var byDate = new BaseScanLogForm(100);
+                Assert.Equal(DialogResult.OK, ShowAndDo(byDate, c =>
+                {
+                    ((RadioButton)c("RB_ScanByDate")).Checked = true;
+                    ((DateTimePicker)c("DTP_DateFrom")).Value = new DateTime(2025, 3, 1, 10, 30, 0);
+                    ((DateTimePicker)c("DTP_DateTo")).Value = new DateTime(2025, 3, 5);
+                    ((Button)c("BTN_OK")).PerformClick();
+                }));
+                Assert.True(byDate.IsScanByDate && !byDate.IsScanByIndex && !byDate.IsScanAll);
+                Assert.Equal((new DateTime(2025, 3, 1), new DateTime(2025, 3, 5)), byDate.DateRange);
+            });
         }
     }
 }

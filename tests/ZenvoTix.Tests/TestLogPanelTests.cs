@@ -39,41 +39,50 @@ namespace ZenvoTix.Tests
         [Fact]
         public void AF100XRecordsFillTheGridAndTheSummaryCounts()
         {
-            PanelTestLog panel = PanelWithRows(DeviceHelper.GetDevice(AF100X.productName, true, false).supportedTestLogTypes);
-            Assert.Equal(new[] { "1", "2", "3" }, Column(panel, _DEF_LANG.ID_U410_TEST_NUMBER));
-            string pass = _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U421_PASS), fail = _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U422_FAIL);
-            Assert.Equal(new[] { pass, fail, pass }, Column(panel, _DEF_LANG.ID_U420_RESULT));
-            Assert.Equal("25 / 77", Column(panel, _DEF_LANG.ID_U760_TEMPERATURE)[0]);
-            Assert.Equal(2, Get<int>(panel, "numPasses"));
-            Assert.Equal(1, Get<int>(panel, "numFailures"));
-            Assert.Equal(0, Get<int>(panel, "numErrors"));
+            UiThread.Run(() =>
+            {
+                PanelTestLog panel = PanelWithRows(DeviceHelper.GetDevice(AF100X.productName, true, false).supportedTestLogTypes);
+                Assert.Equal(new[] { "1", "2", "3" }, Column(panel, _DEF_LANG.ID_U410_TEST_NUMBER));
+                string pass = _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U421_PASS), fail = _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U422_FAIL);
+                Assert.Equal(new[] { pass, fail, pass }, Column(panel, _DEF_LANG.ID_U420_RESULT));
+                Assert.Equal("25 / 77", Column(panel, _DEF_LANG.ID_U760_TEMPERATURE)[0]);
+                Assert.Equal(2, Get<int>(panel, "numPasses"));
+                Assert.Equal(1, Get<int>(panel, "numFailures"));
+                Assert.Equal(0, Get<int>(panel, "numErrors"));
+            });
         }
 
         [Fact]
         public void PassOnlyFilterLeavesOnlyPassingRows()
         {
-            // The 13-column layout PanelStart builds for the BLE models, which has the test-type
-            // and mouth-alcohol columns the filter reads.
-            PanelTestLog panel = PanelWithRows(new List<string[]> { _DEF_LANG.ID_U410_TEST_NUMBER, _DEF_LANG.ID_U431_TEST_DATE, _DEF_LANG.ID_U433_TEST_TIME,
-                _DEF_LANG.ID_U450_TEST_TYPE, _DEF_LANG.ID_U440_TEST_MODE, _DEF_LANG.ID_U454_MA_RESULT, _DEF_LANG.ID_U420_RESULT, _DEF_LANG.ID_U425_DENSITY,
-                _DEF_LANG.ID_U750_ALARM_LIMIT, _DEF_LANG.ID_S410_UNIT, _DEF_LANG.ID_U470_CAL_DATE, _DEF_LANG.ID_U480_SERIAL_NUMBER, _DEF_LANG.ID_U500_FIRMWARE_VERSION });
-            Call(panel, "BTN_ClearFilter_MouseClick");
-            Get<D30_Check_Filter>(panel, "CB_TestResultPass").P_Checked = true;
-            Call(panel, "BTN_ApplyFilter_MouseClick");
-            BackgroundWorker worker = Get<BackgroundWorker>(panel, "m_bgwFilterWorker");
-            for (DateTime end = DateTime.Now.AddSeconds(10); worker.IsBusy && DateTime.Now < end; ) Application.DoEvents();
-            Application.DoEvents();
-            Assert.Equal(new[] { "1", "3" }, Column(panel, _DEF_LANG.ID_U410_TEST_NUMBER));
+            UiThread.Run(() =>
+            {
+                // The 13-column layout PanelStart builds for the BLE models, which has the test-type
+                // and mouth-alcohol columns the filter reads.
+                PanelTestLog panel = PanelWithRows(new List<string[]> { _DEF_LANG.ID_U410_TEST_NUMBER, _DEF_LANG.ID_U431_TEST_DATE, _DEF_LANG.ID_U433_TEST_TIME,
+                    _DEF_LANG.ID_U450_TEST_TYPE, _DEF_LANG.ID_U440_TEST_MODE, _DEF_LANG.ID_U454_MA_RESULT, _DEF_LANG.ID_U420_RESULT, _DEF_LANG.ID_U425_DENSITY,
+                    _DEF_LANG.ID_U750_ALARM_LIMIT, _DEF_LANG.ID_S410_UNIT, _DEF_LANG.ID_U470_CAL_DATE, _DEF_LANG.ID_U480_SERIAL_NUMBER, _DEF_LANG.ID_U500_FIRMWARE_VERSION });
+                Call(panel, "BTN_ClearFilter_MouseClick");
+                Get<D30_Check_Filter>(panel, "CB_TestResultPass").P_Checked = true;
+                Call(panel, "BTN_ApplyFilter_MouseClick");
+                BackgroundWorker worker = Get<BackgroundWorker>(panel, "m_bgwFilterWorker");
+                for (DateTime end = DateTime.Now.AddSeconds(10); worker.IsBusy && DateTime.Now < end; ) Application.DoEvents();
+                Application.DoEvents();
+                Assert.Equal(new[] { "1", "3" }, Column(panel, _DEF_LANG.ID_U410_TEST_NUMBER));
+            });
         }
 
         [Fact]
         public void DateSortOrdersRowsByDate()
         {
-            PanelTestLog panel = PanelWithRows(DeviceHelper.GetDevice(AF100X.productName, true, false).supportedTestLogTypes);
-            DataGridView grid = Get<DataGridView>(panel, "DGV_TestLog");
-            grid.Sort(grid.Columns[_DEF_LANG.ID_U431_TEST_DATE[0]], ListSortDirection.Ascending);
-            var expected = dates.OrderBy(d => d).Select(d => d.ToString(_DEF_VERSION.F_GetLangFormat_DATE(), CultureInfo.InvariantCulture));
-            Assert.Equal(expected, Column(panel, _DEF_LANG.ID_U431_TEST_DATE));
+            UiThread.Run(() =>
+            {
+                PanelTestLog panel = PanelWithRows(DeviceHelper.GetDevice(AF100X.productName, true, false).supportedTestLogTypes);
+                DataGridView grid = Get<DataGridView>(panel, "DGV_TestLog");
+                grid.Sort(grid.Columns[_DEF_LANG.ID_U431_TEST_DATE[0]], ListSortDirection.Ascending);
+                var expected = dates.OrderBy(d => d).Select(d => d.ToString(_DEF_VERSION.F_GetLangFormat_DATE(), CultureInfo.InvariantCulture));
+                Assert.Equal(expected, Column(panel, _DEF_LANG.ID_U431_TEST_DATE));
+            });
         }
     }
 }
