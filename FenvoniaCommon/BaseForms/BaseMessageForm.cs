@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -47,11 +48,11 @@ namespace FenvoniaCommon.BaseForms
             this.Controls.Add(btn);
             return btn;
         }
-        // Shown over the main form when called on its thread, else on its own.
+        // Shown over the main form, on its thread (a worker's message waits for the answer there).
         public new DialogResult ShowDialog()
         {
-            if (s_parent != null && !s_parent.IsDisposed && !s_parent.InvokeRequired && s_parent.Visible)
-                return base.ShowDialog(s_parent);
+            if (s_parent != null && !s_parent.IsDisposed && s_parent.Visible)
+                return s_parent.InvokeRequired ? (DialogResult)s_parent.Invoke(new Func<DialogResult>(ShowDialog)) : base.ShowDialog(s_parent);
             this.StartPosition = FormStartPosition.CenterScreen;
             return base.ShowDialog();
         }

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
+using FenvoniaCommon.BaseForms;
 
 namespace ZenvoTix.Tests
 {
@@ -13,7 +16,16 @@ namespace ZenvoTix.Tests
         {
             Control host = null;
             var ready = new ManualResetEvent(false);
-            var ui = new Thread(() => { host = new Control(); host.CreateControl(); ready.Set(); Application.Run(); }) { IsBackground = true };
+            var ui = new Thread(() =>
+            {
+                host = new Control();
+                host.CreateControl();
+                var answer = new System.Windows.Forms.Timer { Interval = 100 };
+                answer.Tick += (s, e) => AnswerMessages();
+                answer.Start();
+                ready.Set();
+                Application.Run();
+            }) { IsBackground = true };
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
             ready.WaitOne();
@@ -22,6 +34,21 @@ namespace ZenvoTix.Tests
         static readonly Lazy<AlcoMainForm> s_mainForm = new Lazy<AlcoMainForm>(() => Get(() => { var form = new AlcoMainForm(); form.Show(); return form; }));
 
         internal static AlcoMainForm MainForm => s_mainForm.Value;
+
+        // When set, every message box the program shows is answered so (as a user would press the
+        // button) and its text is kept in Messages; when null, message boxes are left to the test.
+        internal static DialogResult? Answer;
+        internal static readonly List<string> Messages = new List<string>();
+
+        static void AnswerMessages()
+        {
+            if (Answer == null) return;
+            foreach (BaseMessageForm box in Application.OpenForms.OfType<BaseMessageForm>().Where(f => f.Visible).ToList())
+            {
+                lock (Messages) Messages.Add(box.Controls["LBL_Message"].Text);
+                box.DialogResult = Answer.Value;
+            }
+        }
 
         internal static T Get<T>(Func<T> _f)
         {
