@@ -241,9 +241,12 @@ namespace ZenvoTix
                         SerialState.s_Rx_length_size = BitConverter.ToUInt32(SerialState.s_length_buff, 0);
                         if (SerialState.s_Rx_length_size <= 0)
                         {
-                            // A zero-length event section ends the read without the completion
-                            // dialog and without closing the file.
+                            // A zero-length event section (no events) ends the read without the
+                            // completion dialog; the file is closed and the buttons come back.
                             SerialState.s_Log_Write_f = false;
+                            SerialState.s_log_file?.Close();
+                            SerialState.s_log_file = null;
+                            MenuIcon16_EventLog.s_self.F_EnableReadLogButton(true);
                             return;
                         }
                         SerialState.s_Log_Write_Packet_Cnt = 0;

@@ -182,8 +182,10 @@ namespace DeviceSim
             Encoding.ASCII.GetBytes("HS000001CB000001").CopyTo(m_id, 3);
             m_info = new byte[] { 1, 3, (byte)(now.Year - 2001), (byte)now.Month, (byte)now.Day, 9, 0, 0, 0 };
             m_option = new byte[] { 3, 0, 0, 20, 25, 1, 0x6D, 0x01, 60, 0 };
-            m_config = new byte[] { 1, 5, 15, 5, 15, 5, 15, 7, 60, 0, 30, 0, 5, 3, 0, 0, 0, 0, 0 };
-            m_service = new byte[] { (byte)(now.Year - 2000), (byte)now.Month, (byte)now.Day, (byte)now.Hour, (byte)now.Minute, 0, 1, 24, 0, 1, 2, 3, 4 };
+            // Settings within the PC's ranges (retest 10/60, start 3 <= restart 30, lock-out on, door trigger).
+            m_config = new byte[] { 1, 10, 60, 10, 60, 5, 15, 7, 3, 0, 30, 0, 1, 14, 0, 0, 0, 0, 0x02 };
+            // Last serviced at its last calibration (TE_INFO_T bytes 2-6).
+            m_service = new byte[] { m_info[2], m_info[3], m_info[4], m_info[5], m_info[6], 0, 1, 24, 0, 1, 2, 3, 4 };
             m_gsensor = new byte[] { 3, 100, 0, 3, 10 };
         }
 

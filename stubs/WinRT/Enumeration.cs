@@ -35,12 +35,13 @@ namespace Windows.Devices.Enumeration
         public bool IsPaired => m_device.IsPaired;
         public DeviceInformationCustomPairing Custom { get; }
 
-        public IAsyncOperation<DeviceUnpairingResult> UnpairAsync() => AsyncOperation<DeviceUnpairingResult>.Run(() =>
+        // Completes at once: a scan started right after the unpair hears the device advertise again.
+        public IAsyncOperation<DeviceUnpairingResult> UnpairAsync()
         {
             bool _wasPaired = m_device.IsPaired;
             m_device.IsPaired = m_device.IsConnected = false;
-            return new DeviceUnpairingResult(_wasPaired ? DeviceUnpairingResultStatus.Unpaired : DeviceUnpairingResultStatus.AlreadyUnpaired);
-        });
+            return AsyncOperation<DeviceUnpairingResult>.Done(new DeviceUnpairingResult(_wasPaired ? DeviceUnpairingResultStatus.Unpaired : DeviceUnpairingResultStatus.AlreadyUnpaired));
+        }
     }
 
     public class DeviceInformationCustomPairing

@@ -1,7 +1,8 @@
 // Stand-in for the Windows BLE stack: the devices it plays. The scan reports the devices listed in the
 // file named by ZENVOTIX_BLE_DEVICES, or ble_devices.txt beside the exe: one "name;address;file" a line.
-// A name with PRINTER is a receipt printer appending what it receives to its file; any other is an
-// AF-50AD answering from its test-log data file (format in af50ad_testlog.txt).
+// A name with PRINTER is a receipt printer appending what it receives to its file; any other is a
+// tester (AF-50AD or DA-9100, the model its data file names) answering from its test-log data file
+// (format in af50ad_testlog.txt).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -168,8 +169,8 @@ namespace Windows.Stub
                     _payload = DateBytes(DateTime.Now + m_clockOffset);
                     break;
                 case 5:
-                    // Writing the counts keeps that many tests of each log: 00 00 deletes them all.
-                    if (_isWrite) m_records = _mp.Take(_p[0] | _p[1] << 8).Concat(_fn.Take(_p[2] | _p[3] << 8)).ToList();
+                    // Writing a total count (u16) keeps that many tests of each log: 00 00 deletes them all.
+                    if (_isWrite) m_records = _mp.Take(_p[0] | _p[1] << 8).Concat(_fn.Take(_p[0] | _p[1] << 8)).ToList();
                     _payload = U16(Log(true).Count).Concat(U16(Log(false).Count)).ToArray();
                     break;
                 case 8:

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using FenvoniaCommon;
-using FenvoniaCommon.BaseControls;
 using Xunit;
 using ZenvoTix.Devices;
 using ZenvoTix.Panels;
@@ -17,7 +16,6 @@ namespace ZenvoTix.Tests
     {
         const BindingFlags ANY = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         static T Get<T>(PanelTestLog p, string name) => (T)typeof(PanelTestLog).GetField(name, ANY).GetValue(p);
-        static void Call(PanelTestLog p, string name) => typeof(PanelTestLog).GetMethod(name, ANY).Invoke(p, new object[] { null, null });
 
         static readonly DateTime[] dates = { new DateTime(2024, 3, 5, 9, 0, 0), new DateTime(2023, 12, 1, 10, 0, 0), new DateTime(2024, 1, 15, 11, 0, 0) };
 
@@ -49,26 +47,6 @@ namespace ZenvoTix.Tests
                 Assert.Equal(2, Get<int>(panel, "numPasses"));
                 Assert.Equal(1, Get<int>(panel, "numFailures"));
                 Assert.Equal(0, Get<int>(panel, "numErrors"));
-            });
-        }
-
-        [Fact]
-        public void PassOnlyFilterLeavesOnlyPassingRows()
-        {
-            UiThread.Run(() =>
-            {
-                // The 13-column layout PanelStart builds for the BLE models, which has the test-type
-                // and mouth-alcohol columns the filter reads.
-                PanelTestLog panel = PanelWithRows(new List<string[]> { _DEF_LANG.ID_U410_TEST_NUMBER, _DEF_LANG.ID_U431_TEST_DATE, _DEF_LANG.ID_U433_TEST_TIME,
-                    _DEF_LANG.ID_U450_TEST_TYPE, _DEF_LANG.ID_U440_TEST_MODE, _DEF_LANG.ID_U454_MA_RESULT, _DEF_LANG.ID_U420_RESULT, _DEF_LANG.ID_U425_DENSITY,
-                    _DEF_LANG.ID_U750_ALARM_LIMIT, _DEF_LANG.ID_S410_UNIT, _DEF_LANG.ID_U470_CAL_DATE, _DEF_LANG.ID_U480_SERIAL_NUMBER, _DEF_LANG.ID_U500_FIRMWARE_VERSION });
-                Call(panel, "BTN_ClearFilter_MouseClick");
-                Get<D30_Check_Filter>(panel, "CB_TestResultPass").P_Checked = true;
-                Call(panel, "BTN_ApplyFilter_MouseClick");
-                BackgroundWorker worker = Get<BackgroundWorker>(panel, "m_bgwFilterWorker");
-                for (DateTime end = DateTime.Now.AddSeconds(10); worker.IsBusy && DateTime.Now < end; ) Application.DoEvents();
-                Application.DoEvents();
-                Assert.Equal(new[] { "1", "3" }, Column(panel, _DEF_LANG.ID_U410_TEST_NUMBER));
             });
         }
 

@@ -451,14 +451,14 @@ namespace ZenvoTix.Panels
         // 1. User Setting
         private void F_Set_User_Settings()
         {
-            // Combo index 0 to 3 maps to g/L, Promille, BAC and mg/L. Any other index falls back
-            // to g/L.
+            // Combo index 0 to 3 maps to mg/L, g/L, BAC and mg/100mL (codes 3, 2, 1, 5), the order
+            // SubSet_User reads them in. Any other index falls back to g/L.
             switch(this.M_subSet_User.P_Combo_Unit_Index)
             {
-                case 0: SerialState.s_Te_Option_t.test_unit = (byte)_ENUM.TEST_UNIT.UNIT_G_L; break;     // g/L
-                case 1: SerialState.s_Te_Option_t.test_unit = (byte)_ENUM.TEST_UNIT.UNIT_PERMILLLE; break; // Promille
+                case 0: SerialState.s_Te_Option_t.test_unit = (byte)_ENUM.TEST_UNIT.UNIT_MG_L; break;      // mg/L
+                case 1: SerialState.s_Te_Option_t.test_unit = (byte)_ENUM.TEST_UNIT.UNIT_G_L; break;       // g/L
                 case 2: SerialState.s_Te_Option_t.test_unit = (byte)_ENUM.TEST_UNIT.UNIT_BAC; break;       // BAC
-                case 3: SerialState.s_Te_Option_t.test_unit = (byte)_ENUM.TEST_UNIT.UNIT_MG_L; break;      // mg/L
+                case 3: SerialState.s_Te_Option_t.test_unit = (byte)_ENUM.TEST_UNIT.UNIT_PERMILLLE; break; // mg/100mL (code 5)
                 default: SerialState.s_Te_Option_t.test_unit = (byte)_ENUM.TEST_UNIT.UNIT_G_L; break;
             }
             SerialState.s_Te_Option_t.test_mode = (byte)this.M_subSet_User.P_Combo_DisplayMode_Index;

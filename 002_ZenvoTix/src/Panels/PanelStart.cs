@@ -118,6 +118,8 @@ namespace ZenvoTix.Panels
                     else if (DeviceTypeFile.s_dicProductNames[device]._useLogin)
                     {
                         SubPanelMenu.P_bUseLoginRegister_50U = true;
+                        // Shown again as at start (logout hides it): its device-id display feeds Diagnostic and Pairing.
+                        AlcoMainForm.s_instance.M_ctrl_information.Visible = true;
                         AlcoMainForm.s_instance.ShowPanelOnTop(EN_KEY_MENU._MENU_02_LOGIN, true);
                     }
                     else

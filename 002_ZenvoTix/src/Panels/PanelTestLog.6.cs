@@ -404,11 +404,11 @@ namespace ZenvoTix.Panels
             {
                 int date_column_no = DGV_TestLog.Columns[_DEF_LANG.ID_U431_TEST_DATE[0]].Index;
                 int time_column_no = DGV_TestLog.Columns[_DEF_LANG.ID_U433_TEST_TIME[0]].Index;
-                int testtype_column_no = DGV_TestLog.Columns[_DEF_LANG.ID_U450_TEST_TYPE[0]].Index;
+                int testtype_column_no = DGV_TestLog.Columns[_DEF_LANG.ID_U450_TEST_TYPE[0]]?.Index ?? -1; // the AF-100X grid has no test-type or MA column
                 int testmode_column_no = DGV_TestLog.Columns[_DEF_LANG.ID_U440_TEST_MODE[0]].Index;
                 int testresult_column_no = DGV_TestLog.Columns[_DEF_LANG.ID_U420_RESULT[0]].Index;
                 int concentration_column_no = DGV_TestLog.Columns[_DEF_LANG.ID_U425_DENSITY[0]].Index;
-                int ma_column_no = DGV_TestLog.Columns[_DEF_LANG.ID_U454_MA_RESULT[0]].Index;
+                int ma_column_no = DGV_TestLog.Columns[_DEF_LANG.ID_U454_MA_RESULT[0]]?.Index ?? -1;
 
                 string strMouthpiece = _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U451_MOUTHPIECE);
                 string strFunnel = _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U453_FUNNEL);
@@ -522,7 +522,7 @@ namespace ZenvoTix.Panels
 
                     if (dataCondition)
                     {
-                        if (dgvr.Cells[testtype_column_no].Value != null)
+                        if (testtype_column_no >= 0 && dgvr.Cells[testtype_column_no].Value != null)
                         {
                             if (dgvr.Cells[testtype_column_no].Value.ToString().Equals(strMouthpiece))
                             {
