@@ -77,6 +77,8 @@ namespace ZenvoTix.Panels
                 m_btnExportList.Caption = FenvoniaCommon._DEF_LANG.GET_TEXT(FenvoniaCommon._DEF_LANG.ID_U556_EXPORT_LIST_BTN);
                 m_btnExportTest.Caption = FenvoniaCommon._DEF_LANG.GET_TEXT(FenvoniaCommon._DEF_LANG.ID_U557_EXPORT_TEST_BTN);
             }
+            if (m_btnPrint != null)
+                m_btnPrint.Caption = FenvoniaCommon._DEF_LANG.GET_TEXT(FenvoniaCommon._DEF_LANG.ID_U035_PRINT);
 
             // Table Language
             DGV_TestLog.Columns.Contains(FenvoniaCommon._DEF_LANG.ID_U409_SELECT[0]);
