@@ -55,6 +55,9 @@ namespace ZenvoTix
 
             m_bgwLogRead.WorkerSupportsCancellation = m_bgW_deQ.WorkerSupportsCancellation = true;
             m_bgW_deQ.DoWork += M_bgW_deQ_DoWork;
+            // A frame queued while the worker was finishing found it still busy; it runs again
+            // for that frame once it is free.
+            m_bgW_deQ.RunWorkerCompleted += (s, e) => { try { if (s_QueBufReceive.Count + s_QueBufSend.Count > 0 && !m_bgW_deQ.IsBusy) m_bgW_deQ.RunWorkerAsync(); } catch { } };
             m_bgwLogRead.DoWork += M_bgwLogRead_DoWork;
 
             m_bgwTEST.WorkerSupportsCancellation = true;
