@@ -24,6 +24,8 @@ namespace FenvoniaCommon
             _dgv.DefaultCellStyle.SelectionBackColor = _DEF_COLOR.FORM_INNER_LINE;
             _dgv.DefaultCellStyle.SelectionForeColor = _DEF_COLOR.TEXT_SKY;
             _dgv.DefaultCellStyle.Font = _DEF_FONT.S12_GRIDVIEW_BODY;
+            // Rows fit the body font: a cell whose text is taller than its row shows no text under Mono.
+            _dgv.RowTemplate.Height = _DEF_FONT.S12_GRIDVIEW_BODY.Height + 6;
         }
     }
 }

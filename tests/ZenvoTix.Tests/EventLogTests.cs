@@ -117,6 +117,8 @@ namespace ZenvoTix.Tests
                         Assert.Equal(new[] { text(EVENT_ID1_ENUM.EVENT_ENGINE_ON), text(EVENT_ID1_ENUM.EVENT_TEST_NORMAL) + " 0.00 mg/L", text(EVENT_ID1_ENUM.EVENT_TEST_NORMAL) + " 0.15 mg/L",
                             text(EVENT_ID1_ENUM.EVENT_WRONG_BLOW), text(EVENT_ID1_ENUM.EVENT_SELF_TEST_GOOD) + " CAL OK / 0.25 mg/L", text(EVENT_ID1_ENUM.EVENT_BATT_LOW) + " 11",
                             _DEF_LANG.GET_TEXT(_DEF_LANG.ID_V010_CAL_FAIL) }, Column(grid, _DEF_LANG.ID_U330_TYPE_EVENT));
+                        // Rows fit the body font, or Mono draws no text: its text cell takes a 1-pixel grid line and a 3-pixel inset off the row and draws whole lines only.
+                        Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.True(r.Height >= grid.DefaultCellStyle.Font.Height + 4));
                     });
                     string log = File.ReadAllText(SerialState.s_str_log_file_name);
                     Assert.StartsWith(_DEF_PATH.DIR_EVENT_LOG, SerialState.s_str_log_file_name);
