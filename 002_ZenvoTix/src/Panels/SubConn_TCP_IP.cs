@@ -48,6 +48,9 @@ namespace ZenvoTix.Panels
             this.m_bgwTCP_SendTX.WorkerSupportsCancellation = (this.m_bgwTCP_SendRX.WorkerSupportsCancellation = true);
             this.m_bgwTCP_SendRX.DoWork += new System.ComponentModel.DoWorkEventHandler(this.M_tcpSend_RX_BGWork_DoWork);
             this.m_bgwTCP_SendTX.DoWork += new System.ComponentModel.DoWorkEventHandler(this.M_tcpSend_TX_BGWork_DoWork);
+            // A frame queued while the worker was finishing found it still busy; it runs again
+            // for that frame once it is free.
+            this.m_bgwTCP_SendTX.RunWorkerCompleted += (s, e) => { try { if (this.m_QueTCPSend.Count > 0 && !this.m_bgwTCP_SendTX.IsBusy) this.m_bgwTCP_SendTX.RunWorkerAsync(); } catch { } };
         }
         private void UIChange()
         {
