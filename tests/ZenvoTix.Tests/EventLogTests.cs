@@ -78,12 +78,21 @@ namespace ZenvoTix.Tests
             UiThread.Answer = null;
         }
 
-        // Read button of the panel (it locks the buttons); returns when the read has given them back.
+        // Read button of the panel (it locks the buttons) once what opening the panel asks (67, then
+        // 94 twice) is answered, as a user sees the panel settle first: replies still coming in would
+        // land in the log read. A service read (69) queued behind them is answered last. Returns when
+        // the read has given the buttons back.
         static DataGridView Read(MenuIcon16_EventLog panel)
         {
+            SerialState.s_Te_Service_t = new TE_SERVICE_T();
             UiThread.Run(() =>
             {
                 UiThread.MainForm.ShowPanelOnTop(EN_KEY_MENU._ICON_16_EVENT_LOG, true);
+                PanelConnect.s_serialManager.F_SendPacket(69, 0, null);
+            });
+            Wait(() => SerialState.s_Te_Service_t.service_start_year != 0, 10, "panel requests answered");
+            UiThread.Run(() =>
+            {
                 Call(panel, "M_btnSky_ReadLog_MouseClick");
                 Assert.False(ReadEnabled(panel));
             });
@@ -143,7 +152,8 @@ namespace ZenvoTix.Tests
                     MenuIcon16_EventLog panel = ShownWithRecords();
                     UiThread.Run(() => Call(panel, "M_btnSky_DelLog_MouseClick"));
                     lock (UiThread.Messages) Assert.StartsWith(_DEF_LANG.GET_TEXT(_DEF_LANG.ID_U530_LOG_DEL_CONFIRM), UiThread.Messages[0]);
-                    Wait(() => Shown(_DEF_LANG.ID_G370_DELETED_DONE), 6, "deleted message");
+                    // The delete ends by giving the Read button back; a user presses it no earlier.
+                    Wait(() => Shown(_DEF_LANG.ID_G370_DELETED_DONE) && UiThread.Get(() => ReadEnabled(panel)), 6, "deleted message");
                     DataGridView grid = Read(panel);
                     Assert.Equal(0, UiThread.Get(() => grid.RowCount));
                     File.Delete(SerialState.s_str_log_file_name);

@@ -216,9 +216,11 @@ namespace ZenvoTix.Tests
         {
             using (new Device())
             {
-                UiThread.Run(() => Form.ShowPanelOnTop(EN_KEY_MENU._ICON_13_CALIBRATION));   // 69: the last service
+                // 69: the last service; its reply is in before Reset is pressed, or it would carry the old date back.
+                SerialState.s_Te_Service_t = new TE_SERVICE_T();
+                UiThread.Run(() => Form.ShowPanelOnTop(EN_KEY_MENU._ICON_13_CALIBRATION));
                 string before = null;
-                WaitFor(() => (before = Text(Calibration, "lbl_Time")) != "");
+                WaitFor(() => SerialState.s_Te_Service_t.service_start_year != 0 && (before = Text(Calibration, "lbl_Time")) != "");
                 Click(Calibration, "M_btnDark_Reset_MouseClick");   // confirmed
                 DateTime now = DateTime.Now;
                 WaitFor(() => Text(Calibration, "lbl_Time") != before);

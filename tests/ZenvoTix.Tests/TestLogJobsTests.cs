@@ -27,6 +27,11 @@ namespace ZenvoTix.Tests
 
         public Af100xConnected()
         {
+            try { Connect(); } catch { Dispose(); throw; }   // xunit disposes no fixture whose constructor failed
+        }
+
+        void Connect()
+        {
             UiThread.Answer = DialogResult.OK;
             AlcoMainForm form = UiThread.MainForm;
             UiThread.Run(() =>
@@ -45,9 +50,8 @@ namespace ZenvoTix.Tests
 
         public void Dispose()
         {
-            UiThread.Run(() => TestLogJobsTests.Call(PanelConnect.s_instance, "BTNSky_Cancel_MouseClick"));
-            Sim.Dispose();
-            UiThread.Answer = null;
+            try { UiThread.Run(() => TestLogJobsTests.Call(PanelConnect.s_instance, "BTNSky_Cancel_MouseClick")); }
+            finally { Sim.Dispose(); UiThread.Answer = null; }
         }
     }
 
