@@ -11,7 +11,9 @@ bin=tests/ZenvoTix.Tests/bin/Debug/net48
 cp "$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')"/xunit.runner.console/2.9.3/tools/net48/* "$bin/"
 export MONO_IOMAP=all
 cmd=(mono "$bin/xunit.console.exe" "$bin/ZenvoTix.Tests.dll" -noshadow -parallel none -appdomains denied)
-if [ -z "${DISPLAY:-}" ]; then cmd=(xvfb-run -a -s "-screen 0 1600x1000x24" "${cmd[@]}"); fi
+# -noreset: a System.Drawing font opens and closes its own X connection; were it the last client,
+# Xvfb would reset and the WinForms connection opened meanwhile would fail ("Could not open display").
+if [ -z "${DISPLAY:-}" ]; then cmd=(xvfb-run -a -s "-screen 0 1600x1000x24 -noreset" "${cmd[@]}"); fi
 "${cmd[@]}" 2>&1 | tee /tmp/zenvotix-tests.log
 rc=${PIPESTATUS[0]}
 summary=$(grep -E 'Total: [0-9]+' /tmp/zenvotix-tests.log | tail -1)
