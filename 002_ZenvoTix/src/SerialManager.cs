@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.IO.Ports;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 
@@ -394,6 +395,14 @@ namespace ZenvoTix
                 if (_bufReceive == null)
                     return;
 
+                // Replies that came in one read are decoded one frame at a time.
+                if (!SerialState.s_Log_Write_f && _bufReceive.Length >= 5 && _bufReceive.Length > _bufReceive[2] + 5 && _bufReceive[_bufReceive[2] + 5] == (byte)E_HS.COMMAND_START)
+                {
+                    F_CommandReceive(_bufReceive.Take(_bufReceive[2] + 5).ToArray());
+                    F_CommandReceive(_bufReceive.Skip(_bufReceive[2] + 5).ToArray());
+                    return;
+                }
+
                 if (FenvoniaCommon._DEF_VERSION.DEBUG_PACKET_POPUP_ON && !DebugForm.isLoggingStopped)
                 {
                     String str = "";
@@ -415,8 +424,8 @@ namespace ZenvoTix
                     nDataLen = _bufReceive[2];
 
                     // A packet needs 3 header bytes, the payload and 2 CRC bytes, so a payload
-                    // length of 10 requires at least 15 bytes; longer buffers are accepted and the
-                    // extra bytes ignored.
+                    // length of 10 requires at least 15 bytes; extra bytes that start no frame
+                    // are ignored.
                     if (_bufReceive.Length < (nDataLen + 5))
                         return;
                 }

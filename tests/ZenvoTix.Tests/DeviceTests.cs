@@ -105,5 +105,29 @@ namespace ZenvoTix.Tests
                 Assert.Equal((byte)'H', SerialState.s_Te_ID_t.HS_ID_1);
             }
         }
+
+        // A late read takes the handshake's two replies (0x46 info, then 0x47 TE_ID) together.
+        [Fact]
+        public void TwoRepliesInOneReadAreBothDecoded()
+        {
+            Func<E_HS, object, byte[]> frame = (id, data) =>
+            {
+                byte[] d = SerialState.F_StructureToByte(data), f = new byte[d.Length + 5];
+                f[0] = (byte)E_HS.COMMAND_START; f[1] = (byte)id; f[2] = (byte)d.Length; d.CopyTo(f, 3);
+                uint crc = _DEF_CRC.CRC16(f, d.Length + 3);
+                f[d.Length + 3] = (byte)(crc >> 8); f[d.Length + 4] = (byte)crc;
+                return f;
+            };
+            UiThread.Get(() => UiThread.MainForm);
+            SerialState.s_HS_Connect = 0;
+            byte[] read = frame(E_HS.COMMAND_TE_INFO, new TE_INFO_T { FW_Ver_1 = 7 }).Concat(frame(E_HS.COMMAND_TE_ID, new TE_ID_T { Part_type_f = _DEF_VERSION.PART_TYPE })).ToArray();
+            try
+            {
+                typeof(SerialManager).GetMethod("F_CommandReceive", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(PanelConnect.s_serialManager, new object[] { read });
+                Assert.Equal(7, SerialState.s_Te_Info_t.FW_Ver_1);
+                Assert.Equal(1, SerialState.s_HS_Connect);
+            }
+            finally { SerialState.s_HS_Connect = 0; }
+        }
     }
 }

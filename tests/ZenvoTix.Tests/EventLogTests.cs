@@ -177,7 +177,9 @@ namespace ZenvoTix.Tests
             DataGridView grid = Grid(panel);
             string code = "0x" + ((byte)EVENT_ID1_ENUM.EVENT_TEST_NORMAL).ToString("X2");
             int expected = Records().Count(r => r.code == (byte)EVENT_ID1_ENUM.EVENT_TEST_NORMAL);
-            Wait(() => UiThread.Get(() => grid.RowCount) == expected, 5, "filtered rows");
+            // The pass has ended before the next OK, as a user's next filter comes seconds later; one still
+            // running keeps the new choice but starts no pass for it.
+            Wait(() => UiThread.Get(() => grid.RowCount == expected && !Field<System.ComponentModel.BackgroundWorker>(panel, "m_bgwFilter").IsBusy), 5, "filtered rows");
             UiThread.Run(() => Assert.Equal(Enumerable.Repeat(code, expected), Column(grid, _DEF_LANG.ID_U332_EVENT_CODE)));
 
             UiThread.Run(() =>
