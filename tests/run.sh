@@ -10,7 +10,9 @@ gcc -shared -fPIC -O2 -o stubs/ptyshim/ptyshim.so stubs/ptyshim/ptyshim.c -ldl &
 bin=tests/ZenvoTix.Tests/bin/Debug/net48
 cp "$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')"/xunit.runner.console/2.9.3/tools/net48/* "$bin/"
 export MONO_IOMAP=all
-cmd=(mono "$bin/xunit.console.exe" "$bin/ZenvoTix.Tests.dll" -noshadow -parallel none -appdomains denied)
+# A run still going after 25 minutes (a whole run takes about 2) prints Mono's thread dump, which
+# names the test it hangs in, and is stopped a minute later.
+cmd=(timeout -s QUIT -k 60 1500 mono "$bin/xunit.console.exe" "$bin/ZenvoTix.Tests.dll" -noshadow -parallel none -appdomains denied)
 # -noreset: a System.Drawing font opens and closes its own X connection; were it the last client,
 # Xvfb would reset and the WinForms connection opened meanwhile would fail ("Could not open display").
 if [ -z "${DISPLAY:-}" ]; then cmd=(xvfb-run -a -s "-screen 0 1600x1000x24 -noreset" "${cmd[@]}"); fi

@@ -26,10 +26,10 @@ namespace ZenvoTix.Tests
             string dir = Path.Combine(Path.GetTempPath(), "zsim-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Port = Path.Combine(dir, "prog");
-            m_socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={Port} pty,raw,echo=0,link={dir}/sim") { UseShellExecute = false, RedirectStandardOutput = true });
+            m_socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={Port} pty,raw,echo=0,link={dir}/sim") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
             for (int i = 0; i < 50 && !File.Exists(dir + "/sim"); i++) Thread.Sleep(100);
             string args = string.Join(" ", new[] { $"\"{s_stubs}/bin/Debug/net48/DeviceSim.exe\"", mode, dir + "/sim" }.Concat(rest.Select(a => a.EndsWith(".txt") ? $"\"{s_stubs}/{a}\"" : a)));
-            // Their output is not the runner's: a stand-in left behind must not hold the runner's pipe open.
+            // Neither its output nor socat's is the runner's: a stand-in left behind must not hold the runner's pipe open.
             m_sim = Process.Start(new ProcessStartInfo("mono", args) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
             m_sim.ErrorDataReceived += (s, e) => { };
             m_sim.OutputDataReceived += (s, e) => { };
