@@ -29,6 +29,9 @@ namespace ZenvoTix.Tests
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
             ready.WaitOne();
+            // Mono's shutdown aborts this thread, perhaps mid-paint; the half-made paint buffer then throws
+            // in its finalizer and the run exits with an error after all tests passed. The loop ends first.
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => { host.BeginInvoke(new Action(Application.ExitThread)); ui.Join(5000); };
             return host;
         });
         static readonly Lazy<AlcoMainForm> s_mainForm = new Lazy<AlcoMainForm>(() => Get(() => { var form = new AlcoMainForm(); form.Show(); return form; }));
