@@ -18,6 +18,15 @@ cmd=(timeout -s QUIT -k 60 1500 mono "$bin/xunit.console.exe" "$bin/ZenvoTix.Tes
 if [ -z "${DISPLAY:-}" ]; then cmd=(xvfb-run -a -s "-screen 0 1600x1000x24 -noreset" "${cmd[@]}"); fi
 "${cmd[@]}" 2>&1 | tee /tmp/zenvotix-tests.log
 rc=${PIPESTATUS[0]}
+# After a hang: the threads in the program's or the tests' code, each with its top frames, short enough for the log's tail.
+if [ "$rc" = 124 ] || [ "$rc" = 137 ]; then
+  echo "=== Threads at the hang ==="
+  awk 'function flush() { if (keep) printf "%s", block; block = ""; keep = 0; n = 0 }
+       /^"/ { flush(); block = $0; sub(/"  at .*/, "\"", block); block = block "\n"; next }
+       /^  at / && !/wrapper|ExecutionContext|runtime_invoke/ { n++; if (/ZenvoTix|Fenvonia|TeldaRia/) keep = 1
+         if (n <= 3 || /ZenvoTix|Fenvonia|TeldaRia/) { sub(/ \[0x.*/, ""); block = block substr($0, 1, 150) "\n" } }
+       END { flush() }' /tmp/zenvotix-tests.log
+fi
 summary=$(grep -E 'Total: [0-9]+' /tmp/zenvotix-tests.log | tail -1)
 total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
 errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")

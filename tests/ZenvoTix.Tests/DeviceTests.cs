@@ -31,10 +31,8 @@ namespace ZenvoTix.Tests
             string args = string.Join(" ", new[] { $"\"{s_stubs}/bin/Debug/net48/DeviceSim.exe\"", mode, dir + "/sim" }.Concat(rest.Select(a => a.EndsWith(".txt") ? $"\"{s_stubs}/{a}\"" : a)));
             // Neither its output nor socat's is the runner's: a stand-in left behind must not hold the runner's pipe open.
             m_sim = Process.Start(new ProcessStartInfo("mono", args) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
-            m_sim.ErrorDataReceived += (s, e) => { };
-            m_sim.OutputDataReceived += (s, e) => { };
-            m_sim.BeginErrorReadLine();
-            m_sim.BeginOutputReadLine();
+            // Read on threads of their own: the pool's readers would hold two of the program's pool threads.
+            foreach (StreamReader output in new[] { m_sim.StandardOutput, m_sim.StandardError }) new Thread(() => output.ReadToEnd()) { IsBackground = true }.Start();
             Thread.Sleep(1500);
         }
 
