@@ -25,6 +25,7 @@ namespace TeldaRia
 
         private string _selectedDeviceAddress = string.Empty;
         private UInt64 m_advertisedSelectedAddress;
+        private readonly object m_listLock = new object();
         public bool IsPaired;
         public EN_PAIR_RESULT LastPairResult;
 
@@ -182,6 +183,8 @@ namespace TeldaRia
             };
 
             p_watcher.Stopped += handler;
+            if (p_watcher.Status == BluetoothLEAdvertisementWatcherStatus.Aborted || p_watcher.Status == BluetoothLEAdvertisementWatcherStatus.Stopped)
+                stopCompletedTcs.TrySetResult(true);
             p_watcher.Stop();
 
             return stopCompletedTcs.Task;
@@ -269,12 +272,13 @@ namespace TeldaRia
             //ADD TO THE LIST
             try
             {
+                lock (m_listLock)
                 if (_device != null)
                 {
                     //ALREADY CONNECTED >>> USED FOR CONNECTED DEVICES
                     if (_device.BluetoothAddress == m_advertisedSelectedAddress)
                     {
-                        ClearSelectedDevice();
+                        m_advertisedSelectedAddress = 0;
                         if (DeviceAddressesList.Contains(_device.BluetoothAddress)) DeviceAddressesList.Remove(_device.BluetoothAddress);
                     }
 
@@ -505,6 +509,13 @@ namespace TeldaRia
                     string sUUID = string.Empty;
                     string sCharUUID;
 
+                    ServiceUUID = Guid.Empty;
+                    CommandCharUUID = Guid.Empty;
+                    LogCharUUID = Guid.Empty;
+                    _commandCharInstance = null;
+                    _logCharInstance = null;
+                    _notifyCharInstance = null;
+
                     // 1. Try to get the FRESH list first (New services might appear here)
                     var servicesResult = await SelectedDeviceInstance.GetGattServicesAsync(BluetoothCacheMode.Uncached);
 
@@ -566,8 +577,8 @@ namespace TeldaRia
                         }
                     }
 
-                    // The UUID fields are never reset at the start of this method. Values found on
-                    // an earlier device can therefore let these checks pass.
+                    // The UUID fields are reset at the start of this method, so only values found
+                    // on this device let these checks pass.
                     if (ServiceUUID == Guid.Empty)
                         return "Service UUID Not Found";
 
@@ -826,8 +837,7 @@ namespace TeldaRia
         {
             try
             {
-                // This checks the UUIDs, not the characteristic instances, so _gattCharac can
-                // still be null after a discovery that used a different device.
+                // This checks the UUIDs, not the characteristic instances.
                 if (SelectedDeviceInstance == null ||
                     ServiceUUID == Guid.Empty || CommandCharUUID == Guid.Empty || LogCharUUID == Guid.Empty)
                 {

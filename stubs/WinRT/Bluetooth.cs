@@ -116,7 +116,8 @@ namespace Windows.Devices.Bluetooth.Advertisement
     {
         Created = 0,
         Started = 1,
-        Stopped = 3
+        Stopped = 3,
+        Aborted = 4
     }
 
     public class BluetoothLEAdvertisementReceivedEventArgs
