@@ -20,10 +20,13 @@ namespace ZenvoTix {
         }
 
         /// <summary>
-        /// Cancelling the close keeps the form and its rows alive; only Dispose ends it, so callers
-        /// can reshow the same instance.
+        /// Cancelling a user close keeps the form and its rows alive, so callers
+        /// can reshow the same instance; application exit or shutdown still closes it.
         /// </summary>
         private void DebugForm_FormClosing(object sender, FormClosingEventArgs e) {
+            if(e.CloseReason != CloseReason.UserClosing) {
+                return;
+            }
             isHidden = true;
             this.Hide();
             e.Cancel = true;
