@@ -14,7 +14,7 @@ namespace ZenvoTix.Devices
 
         internal static string s_version = "v0.0.1";
         /// <summary>
-        /// Holds one name, so the [1] index in GetDevice throws for any name other than [0].
+        /// Holds one name, so GetDevice returns null for any name other than [0].
         /// </summary>
         internal static string[] s_supportedDevices = new string[] { AF100X.productName };
 
@@ -49,7 +49,7 @@ namespace ZenvoTix.Devices
             {
                 s_currentDevice = new AF100X(p_isSimulation);
             }
-            else if (p_productName.Equals(DeviceHelper.s_supportedDevices[1]))
+            else if (DeviceHelper.s_supportedDevices.Length > 1 && p_productName.Equals(DeviceHelper.s_supportedDevices[1]))
             {
                 s_currentDevice = new AF50AD();
             }
