@@ -488,7 +488,7 @@ namespace ZenvoTix.Panels
                 if (_nUnit == N_UNIT_02_UG_L)
                     sText = ((_nValue) / (bbr / 10.0f)).ToString("0") + _S_UNIT_02_UG_L;
                 else if (_nUnit == N_UNIT_03_MG_L)
-                    sText = (((_nValue)) / (bbr)).ToString("0.00") + _S_UNIT_03_MG_L;
+                    sText = (((_nValue)) / (float)(bbr)).ToString("0.00") + _S_UNIT_03_MG_L;
                 else if (_nUnit == N_UNIT_01_PROMILE)
                     sText = (((_nValue)) / 1000.0f).ToString("0.00") + _S_UNIT_01_PROMILE;
                 else if (_nUnit == N_UNIT_04_MG_100ML)
