@@ -157,6 +157,9 @@ namespace ZenvoTix.Panels
                 return;
             }
 
+            bool bExistUser = s_UserInfoDic.ContainsKey(this.txt_UserName.P_InputText);
+            string sOldPW = bExistUser ? s_UserInfoDic[this.txt_UserName.P_InputText]._PW : null;
+
             try
             {
                 if (s_UserInfoDic.ContainsKey(this.txt_UserName.P_InputText))
@@ -211,9 +214,14 @@ namespace ZenvoTix.Panels
             }
             else
             {
-                if (s_UserInfoDic.ContainsKey(this.txt_UserName.P_InputText))
+                if (bExistUser)
+                {
+                    s_UserInfoDic[this.txt_UserName.P_InputText]._PW = sOldPW;
+                }
+                else if (s_UserInfoDic.ContainsKey(this.txt_UserName.P_InputText))
                 {
                     s_UserInfoDic.Remove(this.txt_UserName.P_InputText);
+                    this.LoadUserInfo(false);
                 }
                 return;
             }
