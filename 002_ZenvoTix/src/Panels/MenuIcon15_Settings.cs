@@ -245,6 +245,11 @@ namespace ZenvoTix.Panels
                 if (!this.IsValid_Multi_RetestTime())
                     return;
             }
+            else
+            {
+                SerialState.s_Te_Config_Data_t.multi_restest_min = 0;
+                SerialState.s_Te_Config_Data_t.multi_restest_max = 0;
+            }
 
             if (!this.IsValid_Start_Restart_Period())
                 return;
@@ -299,7 +304,7 @@ namespace ZenvoTix.Panels
             else
             {
                 int nServDate = _ALCO_FX.F_StringValueToInt(this.M_subSet_Time.P_ServiceDate);
-                // The service date must be 1 to 365 and the grace period 0 to 365. Both fit their
+                // The service date must be 1 to 365 and the grace period 0 to 255. Both fit their
                 // target fields, ushort and byte.
                 if (nServDate < 1 || nServDate > 365)
                 {
@@ -310,7 +315,7 @@ namespace ZenvoTix.Panels
                 SerialState.s_Te_Option_t.service_fix_date = (ushort)nServDate;
 
                 int nLockoutWarning = _ALCO_FX.F_StringValueToInt(this.M_subSet_Time.P_GracePeriod);
-                if (nLockoutWarning < 0 || nLockoutWarning > 365)
+                if (nLockoutWarning < 0 || nLockoutWarning > byte.MaxValue)
                 {
                     ShowErrorMessageValue(0, _DEF_LANG.ID_S220_GRACE_PERIOD);
                     this.M_subSet_Time.P_GracePeriod = 1.ToString();
