@@ -454,9 +454,10 @@ namespace ZenvoTix.Panels
         /// </summary>
         internal void DisconnectAllExceptOne(int _nUseIndex)
         {
-            // DeviceHelper.Reset is tied to the serial index, so a supported device is kept only
-            // while the serial tab is the one in use.
-            if (_nUseIndex != (int)EN_CONN_SELECTION.SERIAL)
+            // A supported device is kept while the serial tab is in use, or while the BLE tab is
+            // in use for a supported product.
+            if (_nUseIndex != (int)EN_CONN_SELECTION.SERIAL &&
+                !(_nUseIndex == (int)EN_CONN_SELECTION.BLE && DeviceHelper.s_supportedDevices.Contains(AlcoMainForm.s_curSelectedProductName)))
                 DeviceHelper.Reset();
 
             if (_nUseIndex != (int)EN_CONN_SELECTION.TCPIP)
