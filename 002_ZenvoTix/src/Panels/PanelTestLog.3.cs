@@ -325,9 +325,15 @@ namespace ZenvoTix.Panels
                         if (DGV_TestLog.Columns.Contains(_DEF_LANG.ID_U470_CAL_DATE[0]))
                         {
                             // The year is stored as an offset from 2000. An invalid month or day
-                            // makes the DateTime constructor throw, and nothing in this method
-                            // catches that exception.
-                            _tmpRow.Cells[_DEF_LANG.ID_U470_CAL_DATE[0]].Value = (new DateTime(2000 + SerialState.s_Te_AD_Device_Info1_t.CAL_Date_Year, (int)SerialState.s_Te_AD_Device_Info1_t.CAL_Date_Month, (int)SerialState.s_Te_AD_Device_Info1_t.CAL_Date_Day)).ToString(_DEF_VERSION.F_GetLangFormat_DATE(), _DEF_LANG.CULTURE_EN);
+                            // makes the DateTime constructor throw, and the cell is then left
+                            // blank.
+                            try
+                            {
+                                _tmpRow.Cells[_DEF_LANG.ID_U470_CAL_DATE[0]].Value = (new DateTime(2000 + SerialState.s_Te_AD_Device_Info1_t.CAL_Date_Year, (int)SerialState.s_Te_AD_Device_Info1_t.CAL_Date_Month, (int)SerialState.s_Te_AD_Device_Info1_t.CAL_Date_Day)).ToString(_DEF_VERSION.F_GetLangFormat_DATE(), _DEF_LANG.CULTURE_EN);
+                            }
+                            catch (ArgumentOutOfRangeException)
+                            {
+                            }
                         }
                         if (DGV_TestLog.Columns.Contains(_DEF_LANG.ID_U500_FIRMWARE_VERSION[0]))
                         {
@@ -397,14 +403,17 @@ namespace ZenvoTix.Panels
 
                         // The test type here depends only on whether the test number is even or
                         // odd. Even numbers show as mouthpiece tests and odd numbers as funnel
-                        // tests. This cell is written without checking that the column exists.
-                        if (_pTmpLog.Test_Number % 2 == 0)
+                        // tests. This cell is written only when the column exists.
+                        if (DGV_TestLog.Columns.Contains(_DEF_LANG.ID_U450_TEST_TYPE[0]))
                         {
-                            _tmpRow.Cells[_DEF_LANG.ID_U450_TEST_TYPE[0]].Value = _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U451_MOUTHPIECE);
-                        }
-                        else
-                        {
-                            _tmpRow.Cells[_DEF_LANG.ID_U450_TEST_TYPE[0]].Value = _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U453_FUNNEL);
+                            if (_pTmpLog.Test_Number % 2 == 0)
+                            {
+                                _tmpRow.Cells[_DEF_LANG.ID_U450_TEST_TYPE[0]].Value = _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U451_MOUTHPIECE);
+                            }
+                            else
+                            {
+                                _tmpRow.Cells[_DEF_LANG.ID_U450_TEST_TYPE[0]].Value = _DEF_LANG.GET_TEXT(_DEF_LANG.ID_U453_FUNNEL);
+                            }
                         }
                         if (DGV_TestLog.Columns.Contains(_DEF_LANG.ID_U440_TEST_MODE[0]))
                         {
@@ -456,7 +465,10 @@ namespace ZenvoTix.Panels
                                 // The density uses the unit and BBR of the connected device, not
                                 // the combo box selections.
                                 float fResult = BasicInfoPanel.F_GET_FLOAT_DENSITY_PER_UNIT(SerialState.s_Te_AD_Device_Info2_t.Measurement_Unit, _pTmpLog.Test_Result, SerialState.s_Te_AD_Device_Info2_t.BBR);
-                                _tmpRow.Cells[_DEF_LANG.ID_U425_DENSITY[0]].Value = fResult.ToString("#,##0.###");
+                                if (DGV_TestLog.Columns.Contains(_DEF_LANG.ID_U425_DENSITY[0]))
+                                {
+                                    _tmpRow.Cells[_DEF_LANG.ID_U425_DENSITY[0]].Value = fResult.ToString("#,##0.###");
+                                }
                             }
                             else if (S_DIC_ERROR_50AD.ContainsKey(_pTmpLog.Test_Type))
                             {
