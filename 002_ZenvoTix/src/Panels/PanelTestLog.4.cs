@@ -476,17 +476,12 @@ namespace ZenvoTix.Panels
                                 {
                                     success = ExcelFile.Export(m_saveFileName, dt);
                                 }
-                                if (m_progress != null)
-                                {
-                                    m_progress.Close();
-                                    m_progress = null;
-                                }
-                                var finalMsg = new BaseMessageForm(_DEF_LANG.GET_TEXT(_DEF_LANG.ID_G340_SAVED_DONE));
-                                finalMsg.ShowDialog();
+                                FinishExport(_DEF_LANG.GET_TEXT(success ? _DEF_LANG.ID_G340_SAVED_DONE : _DEF_LANG.ID_U562_EXPORT_FAILED));
                             }
                             catch (Exception ex)
                             {
                                 _SYSTEM_LOG.F_ERROR("PanelTestLog/ExportWorker: " + ex.Message);
+                                FinishExport(_DEF_LANG.GET_TEXT(_DEF_LANG.ID_U562_EXPORT_FAILED) + ": " + ex.Message);
                             }
                         }
                         finally
@@ -518,20 +513,12 @@ namespace ZenvoTix.Panels
                     success = ExcelFile.Export(m_saveFileName, dataGridView, excludedHeaders, 0, "");
                 }
 
-                if (m_progress != null)
-                {
-                    m_progress.Close();
-                    m_progress = null;
-                }
-
-                if (success)
-                {
-                    var msg = new BaseMessageForm(_DEF_LANG.GET_TEXT(_DEF_LANG.ID_G340_SAVED_DONE));
-                    msg.ShowDialog();
-                }
+                FinishExport(_DEF_LANG.GET_TEXT(success ? _DEF_LANG.ID_G340_SAVED_DONE : _DEF_LANG.ID_U562_EXPORT_FAILED));
             }
-            catch
+            catch (Exception ex)
             {
+                _SYSTEM_LOG.F_ERROR("PanelTestLog/ExportWorker: " + ex.Message);
+                FinishExport(_DEF_LANG.GET_TEXT(_DEF_LANG.ID_U562_EXPORT_FAILED) + ": " + ex.Message);
             }
             finally
             {
@@ -541,6 +528,27 @@ namespace ZenvoTix.Panels
                 }
                 EnableReadButton(true);
             }
+        }
+
+        /// <summary>
+        /// Closes the progress form and shows the given message on the UI thread.
+        /// </summary>
+        private void FinishExport(string message)
+        {
+            if (InvokeRequired)
+            {
+                Invoke((MethodInvoker)delegate { FinishExport(message); });
+                return;
+            }
+
+            if (m_progress != null)
+            {
+                m_progress.Close();
+                m_progress = null;
+            }
+
+            var msgForm = new BaseMessageForm(message);
+            msgForm.ShowDialog();
         }
 
         /// <summary>
