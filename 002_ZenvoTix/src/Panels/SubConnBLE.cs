@@ -109,7 +109,7 @@ namespace ZenvoTix.Panels
         private static byte s_nVerifyId = 1; // Receive Verify Id starts from 1
         internal static SubConnBLE s_self = null;
         private ushort _lastSentPacketId = 0;
-        private byte _nResentWaitCount = 0;
+        private int _nResentWaitCount = 0;
         internal const ushort _N_MAX_WAIT_MS_1000 = 1000;
         private byte _nSentStopCount = 0;
 
@@ -1613,8 +1613,9 @@ namespace ZenvoTix.Panels
                         // ------ Long Log ------
                         if (recvBuf != null && recvBuf.Length > 8 && _isLastSentTypeCommand == false)
                         {
-                            bIsSame = false;
-                            for (int i = 0; i < recvBuf.Length; i++)
+                            bIsSame = true;
+                            if (_lastReceivedPacket == null || _lastReceivedPacket.Length != recvBuf.Length) bIsSame = false;
+                            else for (int i = 0; i < recvBuf.Length; i++)
                             {
                                 if (_lastReceivedPacket[i] != recvBuf[i])
                                 {
