@@ -173,6 +173,12 @@ namespace ZenvoTix.Panels
                     {
                         // RunWorkerAsync throws if the worker is already running, so IsBusy is
                         // checked first. The catch covers a race between the check and the call.
+                        if (this.m_bgwTCP_SendRX.IsBusy && this.m_bgwTCP_SendRX.CancellationPending)
+                        {
+                            this.m_bgwTCP_SendRX = new System.ComponentModel.BackgroundWorker();
+                            this.m_bgwTCP_SendRX.WorkerSupportsCancellation = true;
+                            this.m_bgwTCP_SendRX.DoWork += new System.ComponentModel.DoWorkEventHandler(this.M_tcpSend_RX_BGWork_DoWork);
+                        }
                         if (!this.m_bgwTCP_SendRX.IsBusy)
                         {
                             this.m_bgwTCP_SendRX.RunWorkerAsync();
@@ -338,7 +344,8 @@ namespace ZenvoTix.Panels
                 System.Collections.Generic.List<byte> list = new System.Collections.Generic.List<byte>();
                 int num = 0;
                 int millisecondsTimeout = 200;
-                while (!this.m_bgwTCP_SendRX.CancellationPending)
+                System.ComponentModel.BackgroundWorker worker = (System.ComponentModel.BackgroundWorker)sender;
+                while (!worker.CancellationPending)
                 {
                     if (this.m_tcp_TX_Stream == null)
                     {
