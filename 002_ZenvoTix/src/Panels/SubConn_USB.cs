@@ -155,6 +155,7 @@ namespace ZenvoTix.Panels
             try
             {
                 this.cBox_USB_Device.F_SetItemsAll(null);
+                this.m_displayedName[0] = string.Empty;
 
                 if (this.m_bgw_RX_TX.IsBusy)
                     this.m_bgw_RX_TX.CancelAsync();
