@@ -148,19 +148,27 @@ namespace ZenvoTix
 
         private void M_bgwTEST_DoWork(object sender, DoWorkEventArgs e)
         {
-            M_serial_DataReceived(null, null);
+            do
+            {
+                M_serial_DataReceived(null, null);
+            }
+            while (m_serial.IsOpen && m_serial.BytesToRead > 0 && !m_bSerialReceiving);
         }
 
         private void M_serial_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            try
+            // Only one read may run at a time because both the receive worker and the log
+            // worker call this method; the flag is tested and set under a lock.
+            lock (m_serial)
             {
-                // Only one read may run at a time because both the receive worker and the log
-                // worker call this method; the flag is a plain bool, not a lock.
                 if (m_bSerialReceiving == true)// 중복수신 되면 빠져나가기
                     return;
 
                 m_bSerialReceiving = true;
+            }
+
+            try
+            {
 
                 // Each receive during log writing refreshes the time stamp the log worker uses to
                 // detect the end of the transfer.
@@ -193,9 +201,7 @@ namespace ZenvoTix
 
                 byte[] bufTemp = new byte[nCnt];
                 m_serial.Read(bufTemp, 0, nCnt);
-                // Anything arriving between the read and this discard is lost, so a reply split
-                // across the wait can be cut short.
-                m_serial.DiscardInBuffer();
+                // Anything arriving after the count was taken stays buffered for the next read.
 
                 lock (s_QueBufReceive)
                 {
