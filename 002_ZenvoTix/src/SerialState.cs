@@ -611,16 +611,18 @@ namespace ZenvoTix
                 if (m_DFU_hDevice == IntPtr.Zero)
                     return;
 
-                STDFU_GetStatus(ref m_DFU_hDevice, ref m_DFU_Status);
+                if (STDFU_GetStatus(ref m_DFU_hDevice, ref m_DFU_Status) != _STDFU_NOERROR)
+                    return;
 
                 // Exit Loop when expected state achieved
                 while ((m_DFU_Status.bState != STATE_DFU_IDLE) && (m_DFU_Status.bState != STATE_DFU_DOWNLOAD_IDLE))
                 {
-                    STDFU_ClrStatus(ref m_DFU_hDevice);
-                    STDFU_GetStatus(ref m_DFU_hDevice, ref m_DFU_Status);
+                    if (STDFU_ClrStatus(ref m_DFU_hDevice) != _STDFU_NOERROR ||
+                        STDFU_GetStatus(ref m_DFU_hDevice, ref m_DFU_Status) != _STDFU_NOERROR)
+                        return;
                 }
-                // Return codes of GetStatus, ClrStatus and Dnload are not checked; a failed
-                // transfer is silent to the caller.
+                // The return code of Dnload is not checked; a failed transfer is silent to the
+                // caller.
                 STDFU_Dnload(ref m_DFU_hDevice, bufData, (uint)bufData.Length, (ushort)_DOWN_BLOCK);
             }
             catch (Exception e)
@@ -636,13 +638,15 @@ namespace ZenvoTix
                 // Clearing ensures stale bytes from a previous upload are never taken as a valid
                 // length header.
                 Array.Clear(m_buf_UP, 0, m_buf_UP.Length);
-                STDFU_GetStatus(ref m_DFU_hDevice, ref m_DFU_Status);
+                if (STDFU_GetStatus(ref m_DFU_hDevice, ref m_DFU_Status) != _STDFU_NOERROR)
+                    return null;
 
                 // Exit Loop when expected state achieved
                 while ((m_DFU_Status.bState != STATE_DFU_IDLE) && (m_DFU_Status.bState != STATE_DFU_UPLOAD_IDLE))
                 {
-                    STDFU_ClrStatus(ref m_DFU_hDevice);
-                    STDFU_GetStatus(ref m_DFU_hDevice, ref m_DFU_Status);
+                    if (STDFU_ClrStatus(ref m_DFU_hDevice) != _STDFU_NOERROR ||
+                        STDFU_GetStatus(ref m_DFU_hDevice, ref m_DFU_Status) != _STDFU_NOERROR)
+                        return null;
                 }
                 // Always requests the full 1024-byte buffer as block 2; the buffer was zeroed
                 // first so a short reply yields a zero length prefix and a null result.
