@@ -643,19 +643,12 @@ public class MenuIcon16_EventLog : UserControl
 			list.Add(_DEF_LANG.ID_U360_MAP[0]);
 			// The map column is passed in the exclusion list so the icon is not exported.
 			bool num = ExcelFile.Export(m_saveFineName, M_dgv_logEvent, list, 0, "");
-			if (m_progress != null)
-			{
-				m_progress.Close();
-				m_progress = null;
-			}
-			if (num)
-			{
-				BaseMessageForm baseMessageForm = new BaseMessageForm(_DEF_LANG.GET_TEXT(_DEF_LANG.ID_G340_SAVED_DONE));
-				baseMessageForm.ShowDialog();
-			}
+			FinishExport(_DEF_LANG.GET_TEXT(num ? _DEF_LANG.ID_G340_SAVED_DONE : _DEF_LANG.ID_U562_EXPORT_FAILED));
 		}
-		catch
+		catch (Exception ex)
 		{
+			_SYSTEM_LOG.F_ERROR("Menu_EventLogRead/bgwExcelSave: " + ex.Message);
+			FinishExport(_DEF_LANG.GET_TEXT(_DEF_LANG.ID_U562_EXPORT_FAILED) + ": " + ex.Message);
 		}
 		finally
 		{
@@ -666,6 +659,24 @@ public class MenuIcon16_EventLog : UserControl
 			}
 			F_EnableReadLogButton(_enabled: true);
 		}
+	}
+
+	/// <summary>
+	/// Closes the progress form and shows the given message on the UI thread.
+	/// </summary>
+	private void FinishExport(string message)
+	{
+		if (InvokeRequired)
+		{
+			Invoke((MethodInvoker)delegate { FinishExport(message); });
+			return;
+		}
+		if (m_progress != null)
+		{
+			m_progress.Close();
+			m_progress = null;
+		}
+		new BaseMessageForm(message).ShowDialog();
 	}
 
 	private void M_btnDark_Filter_MouseClick(object sender, MouseEventArgs e)
