@@ -337,10 +337,16 @@ namespace ZenvoTix.Panels
                         }
 
                         // The year byte is an offset from 2000, e.g. 24 gives 2024. An invalid
-                        // month or day throws. The catch below then skips the Info2 part as well
-                        // when the argument is 3.
-                        s_sCalDate = new DateTime(2000 + SerialState.s_Te_AD_Device_Info1_t.CAL_Date_Year, SerialState.s_Te_AD_Device_Info1_t.CAL_Date_Month, SerialState.s_Te_AD_Device_Info1_t.CAL_Date_Day);
-                        M_lbl25_CalibrationDate.SetContent(s_sCalDate.ToString("yyyy-MM-dd", _DEF_LANG.CULTURE_EN));
+                        // month or day throws, and the date is then shown blank.
+                        try
+                        {
+                            s_sCalDate = new DateTime(2000 + SerialState.s_Te_AD_Device_Info1_t.CAL_Date_Year, SerialState.s_Te_AD_Device_Info1_t.CAL_Date_Month, SerialState.s_Te_AD_Device_Info1_t.CAL_Date_Day);
+                            M_lbl25_CalibrationDate.SetContent(s_sCalDate.ToString("yyyy-MM-dd", _DEF_LANG.CULTURE_EN));
+                        }
+                        catch (ArgumentOutOfRangeException)
+                        {
+                            M_lbl25_CalibrationDate.SetContent(string.Empty);
+                        }
                     }
 
                     // L     16500-03010305(Device Infomation(#2))
@@ -425,7 +431,7 @@ namespace ZenvoTix.Panels
         /// <summary>
         /// Turns a value into a density number using the ToString rounding of
         /// F_GET_DENSITY_PER_UNIT. Parsing back with the current culture matches the ToString call
-        /// above it. In mg/L, _nValue/bbr is integer division before formatting.
+        /// above it.
         /// </summary>
         internal static float F_GET_FLOAT_DENSITY_PER_UNIT(byte _nUnit, UInt16 _nValue, UInt16 _bbr)
         {
@@ -436,7 +442,7 @@ namespace ZenvoTix.Panels
             if (_nUnit == N_UNIT_02_UG_L)
                 return float.Parse((_nValue / (bbr / 10.0f)).ToString("0"));
             else if (_nUnit == N_UNIT_03_MG_L)
-                return float.Parse((_nValue / (bbr)).ToString("0.00"));
+                return float.Parse((_nValue / (float)(bbr)).ToString("0.00"));
             else if (_nUnit == N_UNIT_01_PROMILE)
                 return float.Parse((_nValue / 1000.0f).ToString("0.00"));
             else if (_nUnit == N_UNIT_04_MG_100ML)
