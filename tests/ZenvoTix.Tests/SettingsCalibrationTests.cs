@@ -239,6 +239,9 @@ namespace ZenvoTix.Tests
                 UiThread.Run(() => { Field<O10_OnOff_Base>(Time, "on_ServiceDate").P_ON = true; Time.P_ServiceDate = "400"; });
                 Click(Settings, "M_btnSky_OK_MouseClick");
                 Assert.Equal("1", UiThread.Get(() => Time.P_ServiceDate));   // reset to the lowest value allowed
+                UiThread.Run(() => Time.P_GracePeriod = "300");   // more than the device's byte holds
+                Click(Settings, "M_btnSky_OK_MouseClick");
+                Assert.Equal("1", UiThread.Get(() => Time.P_GracePeriod));
                 UiThread.Run(() => { Time.P_ServiceDate = "60"; Time.P_GracePeriod = "0"; Time.P_RetestTimeMin = Time.P_RetestTimeMax = "60"; });
                 Click(Settings, "M_btnSky_OK_MouseClick");
                 Assert.False(Field<BackgroundWorker>(Settings, "m_bgWorkSetOK").IsBusy);   // nothing sent
@@ -248,7 +251,7 @@ namespace ZenvoTix.Tests
                 Assert.Equal("", UiThread.Get(() => Field<J13_LabelText_White_B>(Calibration, "lblText_Altitude").P_InputText));
                 Assert.Equal(0, SerialState.s_all_close_f);   // no calibration started
 
-                Assert.Equal(new[] { _DEF_LANG.F_ERROR_VALUE(_DEF_LANG.ID_S210_SERVICE_DATE), _DEF_LANG.F_ERROR_MIN_MAX(_DEF_LANG.ID_S240_RETEST_TIME), _DEF_LANG.F_ERROR_VALUE(_DEF_LANG.ID_M060_ALTITUDE) }, Messages());
+                Assert.Equal(new[] { _DEF_LANG.F_ERROR_VALUE(_DEF_LANG.ID_S210_SERVICE_DATE), _DEF_LANG.F_ERROR_VALUE(_DEF_LANG.ID_S220_GRACE_PERIOD), _DEF_LANG.F_ERROR_MIN_MAX(_DEF_LANG.ID_S240_RETEST_TIME), _DEF_LANG.F_ERROR_VALUE(_DEF_LANG.ID_M060_ALTITUDE) }, Messages());
             }
             finally { UiThread.Answer = null; }
         }

@@ -62,5 +62,47 @@ namespace ZenvoTix.Tests
                 Assert.Equal(expected, Column(panel, _DEF_LANG.ID_U431_TEST_DATE));
             });
         }
+
+        // Records read while the device's calibration date is unset (month 0) are still all added.
+        [Fact]
+        public void AF50ADRecordsAreAllAddedWhileTheCalibrationDateIsUnset()
+        {
+            Assert.NotNull(UiThread.MainForm);   // the batch ends in the main form's summary labels
+            var info1 = SerialState.s_Te_AD_Device_Info1_t;
+            SerialState.s_Te_AD_Device_Info1_t.CAL_Date_Month = 0;
+            try
+            {
+                UiThread.Run(() =>
+                {
+                    PanelTestLog panel = new PanelTestLog();
+                    IntPtr handle = panel.Handle;
+                    panel.InitializeDataGridViewHeaders(new List<string[]> { _DEF_LANG.ID_U410_TEST_NUMBER, _DEF_LANG.ID_U470_CAL_DATE });
+                    panel.AddTestRowAF50AD(dates.Take(2).Select((d, i) => new AF50AD_TestLog { TestNumber = i, Density = 20, Datetime = d }).ToList());
+                    Assert.Equal(new[] { "1", "2" }, Column(panel, _DEF_LANG.ID_U410_TEST_NUMBER));
+                });
+            }
+            finally { SerialState.s_Te_AD_Device_Info1_t = info1; }
+        }
+
+        // A TE-protocol record in mg/L keeps the fraction of value / (BBR + 20): 500 / 210 = 2.38.
+        [Fact]
+        public void TERecordDensityInMgPerLitreKeepsItsFraction()
+        {
+            var info2 = SerialState.s_Te_AD_Device_Info2_t;
+            SerialState.s_Te_AD_Device_Info2_t.Measurement_Unit = BasicInfoPanel.N_UNIT_03_MG_L;
+            SerialState.s_Te_AD_Device_Info2_t.BBR = 190;
+            try
+            {
+                UiThread.Run(() =>
+                {
+                    PanelTestLog panel = new PanelTestLog();
+                    IntPtr handle = panel.Handle;
+                    panel.InitializeDataGridViewHeaders(new List<string[]> { _DEF_LANG.ID_U410_TEST_NUMBER, _DEF_LANG.ID_U450_TEST_TYPE, _DEF_LANG.ID_U420_RESULT, _DEF_LANG.ID_U425_DENSITY });
+                    panel.F_Add_TestRow(new List<TE_AD_TEST_LOG_T> { new TE_AD_TEST_LOG_T { Test_Type = 0, Test_Result = 500 } });
+                    Assert.Equal(new[] { "2.38" }, Column(panel, _DEF_LANG.ID_U425_DENSITY));
+                });
+            }
+            finally { SerialState.s_Te_AD_Device_Info2_t = info2; }
+        }
     }
 }
