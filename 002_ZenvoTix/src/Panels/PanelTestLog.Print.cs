@@ -62,7 +62,7 @@ namespace ZenvoTix.Panels
                 progressForm = new FenvoniaCommon.BaseForms.BaseProgressForm();
                 progressForm.Text = FenvoniaCommon._DEF_LANG.GET_TEXT(FenvoniaCommon._DEF_LANG.ID_U035_PRINT);
                 progressForm.HideBorderNTitle();
-                progressForm.EnableCancelButton(false);  // Kit #05: Cancel button hide (with full screen overlay)
+                progressForm.EnableCancelButton(false);  // Cancel button hidden (with full screen overlay)
                 progressForm.SetTotalCount(selectedRows.Count);
                 progressForm.Show();
                 progressForm.Refresh();
@@ -157,7 +157,7 @@ namespace ZenvoTix.Panels
                         successCount++;
                     }
 
-                    // Kit #05: Increment progress count after printing
+                    // Increment progress count after printing
                     progressForm.AddProgressCount();
 
                     // Add delay between prints (for consecutive printing)
