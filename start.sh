@@ -8,5 +8,5 @@ trap 'kill 0' EXIT
 dotnet build ZenvoTix.slnx -nologo -v q
 bash stubs/DeviceSim/run-sim.sh "${1:-1}"
 export LD_PRELOAD="$PWD/stubs/ptyshim/ptyshim.so" MONO_IOMAP=all
-cd 002_ZenvoTix/src/bin/Debug/net48
+cd ZenvoTix/bin/Debug/net48
 if [ -n "${DISPLAY:-}" ]; then mono ZenvoTix.exe; else xvfb-run -a -s "-screen 0 1600x1000x24" mono ZenvoTix.exe; fi
