@@ -471,7 +471,7 @@ namespace ZenvoTix
 
 			//--------(test log panel)
 			this.UC_TestLogsDisplayPanel.ClearTestLogs(true);
-			this.UC_TestLogsDisplayPanel.F_ClaerTestLogFilter();
+			this.UC_TestLogsDisplayPanel.F_ClearTestLogFilter();
 
 			//--------(connection panel)
 			this.UC_DeviceConnectionPanel.DisconnectAllExceptOne(-1);

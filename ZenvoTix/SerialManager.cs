@@ -39,7 +39,7 @@ namespace ZenvoTix
         private DateTime m_logReadTime = DateTime.Now.AddSeconds(-1);
         private BackgroundWorker m_bgwLogRead = new BackgroundWorker();
 
-        private BackgroundWorker m_bgwTEST = new BackgroundWorker();
+        private BackgroundWorker m_bgwSerialRead = new BackgroundWorker();
 
         C_EventLogDecoder m_eventDecoder = new C_EventLogDecoder();
 
@@ -61,8 +61,8 @@ namespace ZenvoTix
             m_bgW_deQ.RunWorkerCompleted += (s, e) => { try { if (s_QueBufReceive.Count + s_QueBufSend.Count > 0 && !m_bgW_deQ.IsBusy) m_bgW_deQ.RunWorkerAsync(); } catch { } };
             m_bgwLogRead.DoWork += M_bgwLogRead_DoWork;
 
-            m_bgwTEST.WorkerSupportsCancellation = true;
-            m_bgwTEST.DoWork += M_bgwTEST_DoWork;
+            m_bgwSerialRead.WorkerSupportsCancellation = true;
+            m_bgwSerialRead.DoWork += M_bgwSerialRead_DoWork;
         }
 
         internal void F_StartReceiveSerial(string _portName, int _nBaudRate)
@@ -138,15 +138,15 @@ namespace ZenvoTix
         {
             try
             {
-                if (!m_bgwTEST.IsBusy)
-                    m_bgwTEST.RunWorkerAsync();
+                if (!m_bgwSerialRead.IsBusy)
+                    m_bgwSerialRead.RunWorkerAsync();
             }
             catch
             {
             }
         }
 
-        private void M_bgwTEST_DoWork(object sender, DoWorkEventArgs e)
+        private void M_bgwSerialRead_DoWork(object sender, DoWorkEventArgs e)
         {
             do
             {

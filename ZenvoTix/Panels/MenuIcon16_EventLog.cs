@@ -79,7 +79,7 @@ public class MenuIcon16_EventLog : UserControl
 
 	private object[] m_F_Add_EventRow_Params = new object[6];
 
-	private string m_saveFineName = string.Empty;
+	private string m_saveFileName = string.Empty;
 
 	private BaseProgressForm m_progress;
 
@@ -221,7 +221,7 @@ public class MenuIcon16_EventLog : UserControl
 		}
 		catch (Exception ex)
 		{
-			_SYSTEM_LOG.F_ERROR("Menu_EventLogRead/F_ClaerEventLogRead: " + ex.Message);
+			_SYSTEM_LOG.F_ERROR("Menu_EventLogRead/F_ClearEventLogRead: " + ex.Message);
 		}
 	}
 
@@ -627,7 +627,7 @@ public class MenuIcon16_EventLog : UserControl
 				ExcelFile.s_progress = m_progress = new BaseProgressForm();
 				m_progress.Show();
 			}
-			m_saveFineName = saveFileDialog.FileName;
+			m_saveFileName = saveFileDialog.FileName;
 			m_bgwExcelSave.RunWorkerAsync();
 		}
 		catch
@@ -642,7 +642,7 @@ public class MenuIcon16_EventLog : UserControl
 			List<string> list = new List<string>();
 			list.Add(_DEF_LANG.ID_U360_MAP[0]);
 			// The map column is passed in the exclusion list so the icon is not exported.
-			bool num = ExcelFile.Export(m_saveFineName, M_dgv_logEvent, list, 0, "");
+			bool num = ExcelFile.Export(m_saveFileName, M_dgv_logEvent, list, 0, "");
 			FinishExport(_DEF_LANG.GET_TEXT(num ? _DEF_LANG.ID_G340_SAVED_DONE : _DEF_LANG.ID_U562_EXPORT_FAILED));
 		}
 		catch (Exception ex)

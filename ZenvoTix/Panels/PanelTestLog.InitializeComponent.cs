@@ -111,8 +111,8 @@ namespace ZenvoTix.Panels
             this.DGV_TestLog.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.DGV_TestLog.Size = new System.Drawing.Size(740, 300);
             this.DGV_TestLog.TabIndex = 0;
-            this.DGV_TestLog.CellMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.M_dgv_logEvent_CellMouseClick);
-            this.DGV_TestLog.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.M_dgv_logEvent_DataError);
+            this.DGV_TestLog.CellMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.M_DGV_TestLog_CellMouseClick);
+            this.DGV_TestLog.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.M_DGV_TestLog_DataError);
             // 
             // DBP_Filter
             // 

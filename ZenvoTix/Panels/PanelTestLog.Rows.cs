@@ -560,17 +560,17 @@ namespace ZenvoTix.Panels
         /// <summary>
         /// This method has an empty body.
         /// </summary>
-        private void M_dgv_logEvent_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
+        private void M_DGV_TestLog_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
 
         }
 
-        private void M_dgv_logEvent_SelectionChanged(object sender, EventArgs e)
+        private void M_DGV_TestLog_SelectionChanged(object sender, EventArgs e)
         {
 
         }
 
-        private void M_dgv_logEvent_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void M_DGV_TestLog_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             // Clicks on header cells, where the index is -1, and clicks with buttons other than
             // the left one are ignored.
@@ -646,7 +646,7 @@ namespace ZenvoTix.Panels
             }
         }
 
-        private void M_dgv_logEvent_DataError(object sender, DataGridViewDataErrorEventArgs e)
+        private void M_DGV_TestLog_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
         }
 

@@ -219,7 +219,7 @@ namespace ZenvoTix.Panels
             }
         }
 
-        internal void F_ClaerTestLogFilter()
+        internal void F_ClearTestLogFilter()
         {
         }
 
