@@ -531,24 +531,12 @@ namespace ZenvoTix.Panels
         }
 
         /// <summary>
-        /// Closes the progress form and shows the given message on the UI thread.
+        /// Closes the progress form and shows the given message, both on the UI thread.
         /// </summary>
         private void FinishExport(string message)
         {
-            if (InvokeRequired)
-            {
-                Invoke((MethodInvoker)delegate { FinishExport(message); });
-                return;
-            }
-
-            if (m_progress != null)
-            {
-                m_progress.Close();
-                m_progress = null;
-            }
-
-            var msgForm = new BaseMessageForm(message);
-            msgForm.ShowDialog();
+            F_CloseProgressForm();
+            new BaseMessageForm(message).ShowDialog();
         }
 
         /// <summary>
