@@ -51,6 +51,9 @@ namespace ZenvoTix.Panels
             // A frame queued while the worker was finishing found it still busy; it runs again
             // for that frame once it is free.
             this.m_bgwTCP_SendTX.RunWorkerCompleted += (s, e) => { try { if (this.m_QueTCPSend.Count > 0 && !this.m_bgwTCP_SendTX.IsBusy) this.m_bgwTCP_SendTX.RunWorkerAsync(); } catch { } };
+            // Likewise, a connect that completed while a reset's cancelled RX worker was finishing
+            // found it still busy; it runs again for the new stream once it is free.
+            this.m_bgwTCP_SendRX.RunWorkerCompleted += (s, e) => { try { if (this.m_bgwTCP_SendRX.CancellationPending && this.m_tcp_TX_Stream != null && !this.m_bgwTCP_SendRX.IsBusy) this.m_bgwTCP_SendRX.RunWorkerAsync(); } catch { } };
         }
         private void UIChange()
         {
@@ -173,12 +176,6 @@ namespace ZenvoTix.Panels
                     {
                         // RunWorkerAsync throws if the worker is already running, so IsBusy is
                         // checked first. The catch covers a race between the check and the call.
-                        if (this.m_bgwTCP_SendRX.IsBusy && this.m_bgwTCP_SendRX.CancellationPending)
-                        {
-                            this.m_bgwTCP_SendRX = new System.ComponentModel.BackgroundWorker();
-                            this.m_bgwTCP_SendRX.WorkerSupportsCancellation = true;
-                            this.m_bgwTCP_SendRX.DoWork += new System.ComponentModel.DoWorkEventHandler(this.M_tcpSend_RX_BGWork_DoWork);
-                        }
                         if (!this.m_bgwTCP_SendRX.IsBusy)
                         {
                             this.m_bgwTCP_SendRX.RunWorkerAsync();
@@ -344,8 +341,7 @@ namespace ZenvoTix.Panels
                 System.Collections.Generic.List<byte> list = new System.Collections.Generic.List<byte>();
                 int num = 0;
                 int millisecondsTimeout = 200;
-                System.ComponentModel.BackgroundWorker worker = (System.ComponentModel.BackgroundWorker)sender;
-                while (!worker.CancellationPending)
+                while (!this.m_bgwTCP_SendRX.CancellationPending)
                 {
                     if (this.m_tcp_TX_Stream == null)
                     {
