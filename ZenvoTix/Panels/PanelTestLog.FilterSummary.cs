@@ -493,7 +493,7 @@ namespace ZenvoTix.Panels
                                     // Above the nearest key: distance is raw units between keys,
                                     // keyShift is how much Celsius drops across them. Example:
                                     // keys 100→20 and 110→15 give ratio 10/5 = 2, so reading 104
-                                    // yields 20 + round(4/2) = 22.
+                                    // yields 20 - round(4/2) = 18.
                                     int distance = temparray[next] - keyPair.Key;
                                     int keyShift = keyPair.Value - temperatureTable[temparray[next]];
                                     // If two adjacent keys map to the same Celsius value, keyShift
@@ -501,7 +501,7 @@ namespace ZenvoTix.Panels
                                     // to zero and the nearest key's value is used.
                                     float _shiftRatio = ((float)distance / (float)keyShift);
                                     int _calcShift = (int)Math.Round((testLog.Temperature - keyPair.Key) / _shiftRatio);
-                                    celsiusValue = keyPair.Value + _calcShift;
+                                    celsiusValue = keyPair.Value - _calcShift;
                                 }
                             }
                             else
@@ -516,12 +516,12 @@ namespace ZenvoTix.Panels
                                 else
                                 {
                                     // Below the nearest key: the same ratio is built against the
-                                    // previous key and the shift is subtracted.
+                                    // previous key and the shift is added.
                                     int distance = keyPair.Key - temparray[minusShift];
                                     int keyShift = temperatureTable[temparray[minusShift]] - keyPair.Value;
                                     float _shiftRatio = ((float)distance / (float)keyShift);
                                     int _calcShift = (int)Math.Round((keyPair.Key - testLog.Temperature) / _shiftRatio);
-                                    celsiusValue = keyPair.Value - _calcShift;
+                                    celsiusValue = keyPair.Value + _calcShift;
                                 }
                             }
                         }

@@ -47,6 +47,11 @@ namespace ZenvoTix.Tests
                 Assert.Equal(2, Get<int>(panel, "numPasses"));
                 Assert.Equal(1, Get<int>(panel, "numFailures"));
                 Assert.Equal(0, Get<int>(panel, "numErrors"));
+                // Raw readings between two keys move toward the neighbour key's value:
+                // 250 lies between 227 (60) and 264 (50), 520 between 503 (25) and 566 (20).
+                panel.AddTestRowAF100X(new AF100X.TestLog { TestNumber = 3, Density = 20, WarnLevel = 5, Temperature = 250, BatteryLevel = 5, Datetime = dates[0] });
+                panel.AddTestRowAF100X(new AF100X.TestLog { TestNumber = 4, Density = 20, WarnLevel = 5, Temperature = 520, BatteryLevel = 5, Datetime = dates[0] });
+                Assert.Equal(new[] { "54 / 129", "24 / 75" }, Column(panel, _DEF_LANG.ID_U760_TEMPERATURE).Skip(3));
             });
         }
 
