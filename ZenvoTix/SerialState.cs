@@ -652,11 +652,11 @@ namespace ZenvoTix
                 // first so a short reply yields a zero length prefix and a null result.
                 STDFU_Upload(ref m_DFU_hDevice, m_buf_UP, (uint)m_buf_UP.Length, _UP_BLOCK);
 
-                // Length prefix is read as high byte times 255 plus low byte, not 256. Example:
-                // header bytes 0x01 0x02 give 257, not 258. A reply is returned only when 1 ≤
+                // Length prefix is read as high byte times 256 plus low byte. Example: header
+                // bytes 0x01 0x02 give 258. A reply is returned only when 1 ≤
                 // length ≤ 1022 (buffer size minus the two header bytes); otherwise the method
                 // returns null.
-                m_dataSize = m_buf_UP[0] * 255 + m_buf_UP[1];
+                m_dataSize = m_buf_UP[0] * 256 + m_buf_UP[1];
 
                 if (m_dataSize > 0 && m_dataSize <= m_buf_UP.Length - 2)
                 {
